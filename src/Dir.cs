@@ -1,0 +1,9 @@
+/// <summary>
+/// Horizontal direction; Stop lies between Left and Right.
+/// </summary>
+public enum Dir
+{
+    Left,
+    Stop,
+    Right,
+}

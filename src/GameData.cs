@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty holder with no members.
+/// </summary>
+public class GameData
+{
+
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so adding this component changes nothing.
+/// </summary>
+public class GetProjectSetting : MonoBehaviour {
+  
+	// Use this for initialization
+	void Start () {
+	  
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	  
+	}
+}

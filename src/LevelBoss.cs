@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LevelBoss : LevelCreater
+{
+	void Start () {
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Gives animation events named Null a receiver on this object.
+/// </summary>
+public class NullAniEvent : MonoBehaviour {
+
+	void Null(){
+	}
+}
