@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class CoinTarget : MonoBehaviour
 {
@@ -17,7 +18,7 @@ public class CoinTarget : MonoBehaviour
         if (fu != null)
         {
             // Each coin adds coin_value to both the display and coinScore.
-            fu.SetCoinAndDiamonds(LevelDataInit.coin_value);
+            fu.SetCoinAndDiamonds(LevelDataInit.coin_value, 0);
         }
 
         GameGlobal.coinScore += LevelDataInit.coin_value;

@@ -256,7 +256,7 @@ public class FightData : MonoBehaviour
         IsFightEnd = _Is;
     }
 
-    public static void HitEffect(GameObject _gameObject, float hp, HitType hitType, float xg = 1, float h = 1)
+    public static void HitEffect(GameObject _gameObject, float hp, HitType hitType = HitType.Normal, float xg = 1, float h = 1)
     {
         Transform _fightEffect = GameGlobal.pool_fx.Spawn("fx_beiji");
         _fightEffect.position = _gameObject.transform.position + Vector3.up * xg;

@@ -93,6 +93,6 @@ public class InitShareSDK : MonoBehaviour
 	private void ShareResultHandler(int reqID, ResponseState state,PlatformType type,Hashtable result)
 	{
 		Debug.Log("ALL result:  "+ MiniJSON.jsonEncode(result));
-		sharePanel.ShareResultHandler(state, type, result, result);
+		sharePanel.ShareResultHandler(state, type, result, result, true);
 	}
 }

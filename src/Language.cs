@@ -34,11 +34,11 @@ public class Language : MonoBehaviour {
 	/// A missing or null key gives an empty string. With replacements, each "#" is replaced in
 	/// order, e.g. "a#b" with {"1"} gives "a1b"; extra marks become empty.
 	/// </summary>
-	static public string Get(string key,string[] replaceStrings = null) {
+	static public string Get(string key,params string[] replaceStrings) {
 		string res;
 		if (key == null || !dic.TryGetValue(key, out res) || res == null)
 			return string.Empty;
-		if(replaceStrings != null) {
+		if(replaceStrings != null && replaceStrings.Length > 0) {
 			string[] text = res.Split('#');
 			// Text without "#" is returned unchanged.
 			if (text.Length <= 1)

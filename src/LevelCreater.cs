@@ -416,7 +416,7 @@ public class LevelCreater : MonoBehaviour, IPlayController {
         creater.data = ed;
         creater.createTime = ed.is_loop ? ed.loop : 0.1f;
         creater.delay = delay;
-        creater.type = ed.is_loop ? CreaterType.Infinte : CreaterType.Count;
+        creater.type = ed.is_loop ? CreaterType.Infinite : CreaterType.Count;
         creater.enemyPrefab = prefab;
         createrList.Add(creater.gameObject);
         creater.Init();

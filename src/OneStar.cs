@@ -30,7 +30,7 @@ public class OneStar : MonoBehaviour {
 		}
 
 
-		public void setStarType(int type,int value){
+		public void setStarType(int type,int value = 1){
 
 			starW1.gameObject.SetActive(false);
 			starW2.gameObject.SetActive(false);

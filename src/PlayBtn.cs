@@ -524,7 +524,7 @@ public class PlayBtn : MonoBehaviour
             info.customProgress += Time.fixedDeltaTime;
             yield return null;
         }
-        AsyncOperation async = LoadManager.LoadLevelAsyncN("Battle");
+        AsyncOperation async = LoadManager.LoadLevelAsyncN("Battle", null, false);
         info2.levelAsync = async;
         yield return async;
         LoadManager.Instance.LoadResourcesUI.EndBegin();

@@ -172,7 +172,7 @@ public class PlayBtnSelect : MonoBehaviour
 			yield return null;
 		}
 		
-		AsyncOperation asy = LoadManager.LoadLevelAsyncN ("Battle");
+		AsyncOperation asy = LoadManager.LoadLevelAsyncN ("Battle", null, false);
 		level.levelAsync = asy;
 		yield return asy;
 		LoadManager.Instance.LoadResourcesUI.EndBegin ();

@@ -104,7 +104,7 @@ public class TowerScript : MonoBehaviour{
                 GameObject dragonFly = (GameObject)Instantiate(resDragonFly.asset);
             }
 
-            if (GameGlobal.mode == Mode.CLASSIC)
+            if (GameGlobal.mode == GameMode.Normal)
             {
                 DelayRun.GameOverDelay(4.7f, () => {
 

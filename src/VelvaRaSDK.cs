@@ -333,7 +333,7 @@ public class VelvaRaSDK : MonoBehaviour {
     {
         Debug.Log("=========GenOrderBack============" + jd.ToJson());
         // On an error reply no purchase starts and actionStr is never called.
-        if (jd.Contains("err_code") == false)
+        if (jd.ContainsKey("err_code") == false)
         {
             cporderid = jd["id"].ToString();
             Debug.Log("=========GenOdrderBack==2222222==========" + cporderid);
@@ -406,7 +406,7 @@ public class VelvaRaSDK : MonoBehaviour {
         JsonData js = AndroidSDK.PurchaseSucceed(msg);
         Debug.Log(msg);
         // A reply carrying "err" counts as failure, and the handler is skipped.
-        if (js.Contains("err"))  //circumstance1:js = {"err":"错误"}
+        if (js.ContainsKey("err"))  //circumstance1:js = {"err":"错误"}
         {
             return;
         }
