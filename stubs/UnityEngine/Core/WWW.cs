@@ -12,7 +12,18 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		// The host:port that every http(s) address is sent to instead of its own; null: none.
-		public static string HostOverride { get; set; } = Environment.GetEnvironmentVariable("GAME_HTTP_HOST");
+		// Requests the game makes with System.Net directly go to the same host, as to a proxy.
+		static string hostOverride;
+		public static string HostOverride
+		{
+			get { return hostOverride; }
+			set
+			{
+				hostOverride = value;
+				System.Net.WebRequest.DefaultWebProxy = string.IsNullOrEmpty(value) ? null : new System.Net.WebProxy("http://" + value);
+			}
+		}
+		static WWW() { HostOverride = Environment.GetEnvironmentVariable("GAME_HTTP_HOST"); }
 
 		readonly Task<byte[]> task;
 		readonly Hash128 version;
