@@ -14,7 +14,7 @@ namespace SimpleSQL
     /// Application.persistentDataPath and opens it.
     ///
     /// The working copy is made from databaseFile's bytes: an SQLite 3 file is copied as it is; any
-    /// other bytes are read as UTF-8 SQL text (schema and rows, e.g. Assets/db/game.sql) and the
+    /// other bytes are read as UTF-8 SQL text (schema and rows, e.g. Assets/Bundles/db/_db.sql) and the
     /// database file is built by running that text. An existing working copy is kept unless
     /// overwriteIfExists is set.
     /// </summary>

@@ -4,7 +4,7 @@
 -- its bytes are this UTF-8 text, and SimpleSQLManager (stubs/Plugins/SimpleSQL), seeing bytes that
 -- do not start with the SQLite header, builds its working database file under
 -- Application.persistentDataPath by running this text (an SQLite file would be copied as it is).
--- To get a file by hand: sqlite3 game.db < Assets/db/game.sql
+-- To get a file by hand: sqlite3 game.db < Assets/Bundles/db/_db.sql
 --
 -- Tables are the ones the game reads (src/DBHandle.cs builds "SELECT * FROM <table> db WHERE ..."),
 -- with the columns its row classes (src/Base_*.cs) and its SQL use. Names are matched without case.
