@@ -80,6 +80,20 @@ namespace UnityEngine
 			return condition();
 		}
 
+		// Runs frames until the condition holds or the real time runs out, giving sockets and HTTP
+		// time to answer between frames; tells whether it held.
+		public static bool RunUntilRealTime(Func<bool> condition, double seconds)
+		{
+			var end = DateTime.UtcNow.AddSeconds(seconds);
+			while (DateTime.UtcNow < end)
+			{
+				if (condition()) return true;
+				Frame();
+				System.Threading.Thread.Sleep(2);
+			}
+			return condition();
+		}
+
 		static IEnumerable<MonoBehaviour> Running()
 		{
 			return MonoBehaviour.All.ToArray().Where(b => !b.destroyed && b.isActiveAndEnabled);
