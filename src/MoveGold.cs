@@ -1,28 +1,12 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
-/// Reward gold effect: shows the (hidden) object, flies it to the gold counter at local (x, y), then destroys it.
+/// Reward gold effect: flies to the gold counter at local (x, y) as MoveSpar flies to the gem counter.
 /// </summary>
-public class MoveGold : MonoBehaviour
+public class MoveGold : MoveSpar
 {
-	public float moveTime = 0.8f;
-
 	public void moveGetGold(float x, float y)
 	{
-		gameObject.SetActive(true);
-		StartCoroutine(moveTo(new Vector3(x, y, transform.localPosition.z)));
-	}
-
-	IEnumerator moveTo(Vector3 target)
-	{
-		Vector3 from = transform.localPosition;
-		for (float t = 0; t < moveTime; t += Time.deltaTime)
-		{
-			transform.localPosition = Vector3.Lerp(from, target, t / moveTime);
-			yield return null;
-		}
-		transform.localPosition = target;
-		Destroy(gameObject);
+		moveGetSpar(x, y);
 	}
 }

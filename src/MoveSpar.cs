@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Reward gem effect: shows the (hidden) object, flies it to the gem counter at local (x, y), then destroys it.
+/// Reward effect: shows the (hidden) object, flies it to the counter at local (x, y), then destroys it.
 /// </summary>
 public class MoveSpar : MonoBehaviour
 {
