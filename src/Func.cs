@@ -46,9 +46,13 @@ public static class Func
 		return Resources.Load<Sprite>(path);
 	}
 
+	/// <summary>
+	/// 怪物（enemys/<id>）先从已载入的资源包 enemys2 取（第5关起和无尽模式开战前载入），没有再从 Resources 取。
+	/// </summary>
 	public static GameObject getResourcesGameObject(string path)
 	{
-		return Resources.Load<GameObject>(path);
+		GameObject inBundle = path.StartsWith(ResPath.ppath_enemys) ? LoadManager.GetBundleAsset<GameObject>("enemys2", path.Substring(ResPath.ppath_enemys.Length)) : null;
+		return inBundle ? inBundle : Resources.Load<GameObject>(path);
 	}
 
 	public static RuntimeAnimatorController getResourcesRAC(string path)

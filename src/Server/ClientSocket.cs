@@ -96,7 +96,14 @@ namespace Server {
 
             void CallbackRecv(IAsyncResult ar) {
                 //当有数据来时
-                int recvSize = socket.EndReceive(ar);
+                int recvSize;
+                // A receive still pending when the socket is closed or replaced (a reconnect) ends
+                // here with an exception, which must not escape the socket thread.
+                try {
+                    recvSize = socket.EndReceive(ar);
+                } catch( Exception ) {
+                    return;
+                }
                 // The receive loop is restarted after each delivered chunk; handler exceptions are
                 // swallowed so the loop keeps going.
                 if( recvSize > 0 ) {

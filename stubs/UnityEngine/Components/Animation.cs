@@ -18,9 +18,10 @@ namespace UnityEngine
 	{
 	}
 
+	// Without its art, a controller holds one blank clip (length 0).
 	public class RuntimeAnimatorController : Object
 	{
-		public AnimationClip[] animationClips = new AnimationClip[0];
+		public AnimationClip[] animationClips = { new AnimationClip() };
 	}
 
 	public struct AnimatorClipInfo

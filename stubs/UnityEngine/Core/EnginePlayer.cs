@@ -217,11 +217,18 @@ namespace UnityEngine
 			if (go != null)
 			{
 				if (go.activeInHierarchy) go.Deactivate();
-				foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-				foreach (var c in go.components.ToArray()) DestroyComponent(c);
-				go.destroyed = true;
+				// OnDestroy runs on the whole tree, parent first, while all of it is still there.
+				var tree = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToArray();
+				foreach (var g in tree)
+					foreach (var mb in g.components.OfType<MonoBehaviour>().ToArray())
+						if (mb.awoken && !mb.destroyed) { mb.awoken = false; Messages.Call(mb, "OnDestroy", null); }
+				foreach (var g in tree)
+				{
+					foreach (var c in g.components.ToArray()) DestroyComponent(c);
+					g.destroyed = true;
+					GameObject.Live.Remove(g);
+				}
 				go.transform.SetParentRaw(null);
-				GameObject.Live.Remove(go);
 				return;
 			}
 			var comp = obj as Component;
