@@ -30,7 +30,8 @@ namespace Game.Tests
 		}
 
 		// A server that takes each request and hangs up: the call is sent again on a new connection
-		// until the tries are spent, then reported as local_timeout.
+		// until the tries are spent, then reported as local_timeout. The global timer is held meanwhile:
+		// a keep-alive sent in between would be the last call, whose timeout the game does not report.
 		[Fact]
 		public void UnansweredCallIsRetriedThenReportedAsTimeout()
 		{
@@ -50,8 +51,10 @@ namespace Game.Tests
 			JsonData timeout = null, connect = null;
 			System.Action<JsonData> onTimeout = d => timeout = d, onConnect = d => connect = d;
 			int gamePort = GameVO.Port;
+			GameObject timer = TimerGlobal.single ? TimerGlobal.single.gameObject : null;
 			try
 			{
+				if (timer) timer.SetActive(false);
 				SocketServer.sendLimitTime = 300;
 				SocketServer.AddHandle("local_timeout", onTimeout);
 				GameVO.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -75,6 +78,7 @@ namespace Game.Tests
 				SocketController.ensureHost(GameVO.IP, GameVO.Port);
 				SocketController.connectGame(null);
 				EnginePlayer.RunUntilRealTime(() => SocketServer.connected && SocketServer.getCurPort() == gamePort, 5);
+				if (timer) timer.SetActive(true);
 			}
 		}
 	}
