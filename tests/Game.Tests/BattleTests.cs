@@ -30,10 +30,11 @@ namespace Game.Tests
 		// Scene_MainCopy's fight tab: the chapter picker (MainSelectCopy) with its play button.
 		internal static MainSelectCopy FightTab()
 		{
+			KeptFromTheCover();
 			var root = Node(null, "fightTab");
 			root.SetActive(false);
 			Node(Node(root, "CanvasUI2"), "container");
-			Node<Edge>(root, "edge").blackImg = Node(root, "black");
+			if (!GameObject.Find("edge")) Node<Edge>(root, "edge").blackImg = Node(root, "black");
 			var play = Node<PlayBtnSelect>(root, "playBtn");
 			foreach (var f in new[] { "img_hurt", "img_lock", "img_play" }) Set(play, f, Node<Image>(play.gameObject, f));
 			Set(play, "txt_Right", Node<Text>(play.gameObject, "txt"));
@@ -59,7 +60,6 @@ namespace Game.Tests
 			tab.firstBG.gameObject.SetActive(false);
 			root.SetActive(true);
 			EnginePlayer.Step();
-			if (EnginePlayer.Exceptions.Count > 0) throw new Exception(EnginePlayer.Exceptions[0].ToString());
 			return tab;
 		}
 
@@ -67,7 +67,7 @@ namespace Game.Tests
 		// creator, the controls and LevelDataInit, which builds the rest when it wakes.
 		internal static LevelDataInit BattleScene()
 		{
-			if (!AdsGoogle.single) Node<AdsGoogle>(null, "AdsGoogle"); // kept from the cover scene
+			KeptFromTheCover();
 			var root = Node(null, "Battle");
 			root.SetActive(false);
 			var cam = Node(root, "Main Camera", typeof(Camera));
@@ -88,6 +88,7 @@ namespace Game.Tests
 			holder.ui_ctrl.rightButton = Node<Button>(holder.ui_ctrl.gameObject, "right");
 			holder.tower = Node<TowerScript>(root, "tower", typeof(Animator));
 			holder.tower.normal_girl = Node(holder.tower.gameObject, "girl", typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(GirlScript));
+			holder.tower.GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("anim/tower");
 			holder.tower.tower_light = Node(holder.tower.gameObject, "light");
 			holder.tower.fireObject = Node(holder.tower.gameObject, "fire");
 			holder.tower.bc = Node<TowerBulletCreater>(holder.tower.gameObject, "turret");
@@ -109,11 +110,11 @@ namespace Game.Tests
 		}
 
 		// The player picks the chapter on the fight tab and the Battle scene opens (a fight that is not a tutorial).
-		internal static void StartBattle(int chapter)
+		internal static void StartBattle(int chapter, bool tutorial = false)
 		{
 			MainSelectCopy.OldCid = chapter;
 			FightTab();
-			TeachInit.isTeach = false;
+			TeachInit.isTeach = tutorial;
 			Application.LoadLevel("Battle");
 			EnginePlayer.Step();
 			BattleScene();
@@ -150,6 +151,12 @@ namespace Game.Tests
 			EnginePlayer.Step();
 		}
 
+		// The ad object the cover scene keeps for every later scene.
+		static void KeptFromTheCover()
+		{
+			if (!AdsGoogle.single) Node<AdsGoogle>(null, "AdsGoogle");
+		}
+
 		// Runs frames until the scene is loaded anew (the server's answers take real time).
 		internal static bool SceneLoaded(int scenesBefore, string name)
 		{
@@ -166,11 +173,24 @@ namespace Game.Tests
 		}
 	}
 
-	[Collection("booted")]
-	public class BattleTests
+	// A battle job on the booted game: the scripts it runs throw nothing.
+	public abstract class BattleJob : IDisposable
 	{
-		readonly BootedGame game;
-		public BattleTests(BootedGame game) { this.game = game; }
+		protected readonly BootedGame game;
+		readonly int errors = EnginePlayer.Exceptions.Count;
+		protected BattleJob(BootedGame game) { this.game = game; }
+
+		public void Dispose()
+		{
+			var thrown = EnginePlayer.Exceptions.Skip(errors).ToList();
+			Assert.True(thrown.Count == 0, string.Join("\n", thrown));
+		}
+	}
+
+	[Collection("booted")]
+	public class BattleTests : BattleJob
+	{
+		public BattleTests(BootedGame game) : base(game) { }
 
 		[Fact]
 		public void Level1001IsBuiltFromTheDatabaseAndTheHerosHitsWinItAndTheResultReachesTheServer()
@@ -193,7 +213,8 @@ namespace Game.Tests
 			int coins = FightToTheWin();
 			Assert.True(coins > 0);
 			Assert.Equal(kills + 31, GameGlobal.killCount); // 12 + 12 + 7 enemies
-			Assert.Equal(score + coins * LevelDataInit.coin_value, GameGlobal.coinScore);
+			int got = (int)(score + coins * LevelDataInit.coin_value); // a coin is worth GoldOut / goldNum = 10
+			Assert.Equal(got, (int)GameGlobal.coinScore);
 			Assert.Equal(5, GameGlobal.play_star);
 			EnginePlayer.RunFor(3f);
 			var win = UnityEngine.Object.FindObjectOfType<PanelRelicBag>();
@@ -204,12 +225,12 @@ namespace Game.Tests
 			UnityEngine.Object.FindObjectOfType<PauseUI>().ClickExit();
 			Assert.True(SceneLoaded(scenes, "Scene_MainCopy"));
 			Assert.Contains("api Copy.endFight {\"cid\":1001,\"starNum\":5,\"diamondCount\":0,\"click\":", game.Server.Log);
-			Assert.Contains("\"killNum\":" + (kills + 31) + ",\"getGold\":" + (int)(score + coins * 10) + ",\"getRelics\":\"\",\"openBoxNum\":", game.Server.Log);
-			Assert.Equal(gold + (int)(score + coins * 10), DataPort.user.data.gold);
+			Assert.Contains("\"killNum\":" + (kills + 31) + ",\"getGold\":" + got + ",\"getRelics\":\"\",\"openBoxNum\":", game.Server.Log);
+			Assert.Equal(gold + got, DataPort.user.data.gold);
 			Assert.Equal(1, DataPort.copy.GetSection(1001).isPass);
 			Assert.Equal(1002, DataPort.copy.GetCopyAll()[1].copyID);
 		}
-	
+
 		[Fact]
 		public void TheWinScreenShowsTheStarsAndNextLevelReportsTheWinAndLoadsTheNextChapter()
 		{
@@ -223,7 +244,7 @@ namespace Game.Tests
 			// Next, pressed while the result still slides in, does nothing.
 			int asked = Lines(game.Server.Log, "api Copy.goFight1 ");
 			next.ClickPlay();
-			EnginePlayer.RunUntilRealTime(() => false, 0.5);
+			EnginePlayer.RunUntilRealTime(() => false, 0.5); // time for a request to arrive
 			Assert.Equal(asked, Lines(game.Server.Log, "api Copy.goFight1 "));
 
 			EnginePlayer.RunFor(2f);
@@ -233,6 +254,51 @@ namespace Game.Tests
 			string log = game.Server.Log;
 			Assert.Contains("api Copy.endFight {\"cid\":1001,\"starNum\":5,", log.Substring(log.LastIndexOf("api Copy.goFight1 {")));
 			Assert.Equal(1, DataPort.copy.GetSection(1001).isPass);
+		}
+
+		[Fact]
+		public void TheFirstFightsTutorialHoldsTheEnemiesUntilTheFirstTapAndLeavingTheSecondReportsTheStep()
+		{
+			int teachID = DataPort.user.data.teachID, stage = TeachManager.teachID;
+			try
+			{
+				DataPort.user.data.teachID = TeachManager.DOINGID_FirstFight; // a player on the first tutorial fight
+				StartBattle(0, true);
+				var dialog = UnityEngine.Object.FindObjectOfType<TeachDialog>();
+				EnginePlayer.RunFor(1f);
+				Assert.StartsWith("远古魔龙", dialog.dialog.text);
+				var enemies = GameGlobal.level_creater.GetEnemyList();
+				Assert.All(enemies, e => Assert.True(e.GetComponent<AI_Base>().Pause_AI));
+				while (dialog)
+				{
+					dialog.OnPointerDown(null); // each tap ends the line being typed, or shows the next
+					EnginePlayer.Step();
+				}
+				var overlay = UnityEngine.Object.FindObjectOfType<UITeachBase>();
+				Assert.True(overlay.mask);
+				GameGlobal.playerUICtrl.leftButton.onClick.Invoke();
+				EnginePlayer.Step();
+				Assert.False(overlay.mask);
+				Assert.All(enemies, e => Assert.False(e.GetComponent<AI_Base>().Pause_AI));
+
+				// A step that is not the next one is ignored.
+				int reported = Lines(game.Server.Log, "api Mission.nextMission ");
+				TeachManager.teachID = 4; // the second fight's stage
+				Assert.False(TeachManager.passMission(TeachManager.BtnOpenPet));
+
+				// At the second fight's stage, leaving the fight completes the stage and tells the server.
+				int scenes = EnginePlayer.Scenes.Count;
+				GameGlobal.fui.ClickPause();
+				UnityEngine.Object.FindObjectOfType<PauseUI>().ClickExit();
+				Assert.Equal(5, TeachManager.teachID);
+				Assert.True(SceneLoaded(scenes, "Scene_MainCopy"));
+				Assert.True(EnginePlayer.RunUntilRealTime(() => DataPort.user.data.teachID == teachID + 1, 20));
+				Assert.Equal(reported + 1, Lines(game.Server.Log, "api Mission.nextMission "));
+			}
+			finally
+			{
+				TeachManager.teachID = stage;
+			}
 		}
 	}
 }

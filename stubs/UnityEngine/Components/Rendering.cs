@@ -9,7 +9,7 @@ namespace UnityEngine
 	// Nothing is drawn: screen and world coordinates are the same.
 	public class Camera : Behaviour
 	{
-		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled);
+		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
 		public Matrix4x4 worldToCameraMatrix => Matrix4x4.identity;
 		public Matrix4x4 cameraToWorldMatrix => Matrix4x4.identity;
