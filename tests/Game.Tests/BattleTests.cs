@@ -80,7 +80,7 @@ namespace Game.Tests
 			holder.uifx_camera = Node(root, "uifx").transform;
 			holder.pool_fx = Pool(root, "fx/fx_beiji", "fx/fx_siwang", "fx/fx_click", "fx/get_coin");
 			holder.pool_num = Pool(root, "uip/txt_normal_1", "uip/txt_heavy_1", "uip/txt_fairy_1", "uip/txt_tower_1");
-			holder.pool_item = Pool(root, "chestitem/coin", "chestitem/ui_coin");
+			holder.pool_item = Pool(root, "chestitem/coin", "chestitem/ui_coin", "chestitem/diamond", "chestitem/treasure");
 			holder.pool_audio = Pool(root, "sndfx/audio_instance", "sndfx/audio_instance_unlimit");
 			holder.pool_enemy = Pool(root);
 			holder.ui_ctrl = Node<PlayerUIController>(root, "controls");
