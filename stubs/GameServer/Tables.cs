@@ -1,7 +1,6 @@
 // A stand-in of the game's servers (not the real ones): the base tables the server side prices with.
-// The client reads the same rows from its own database (SimpleSQL). Give the database's SQL text with
-// --db FILE|DIR and its tables replace the small default tables below, table by table; the defaults
-// are the stand-in's own small rows, used while no SQL is given.
+// The client reads the same rows from its own database (SimpleSQL); the server reads them from the same
+// SQL text, given with --db FILE|DIR.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,47 +26,14 @@ namespace GameServer
 	{
 		static readonly Dictionary<string, List<Row>> tables = new Dictionary<string, List<Row>>(StringComparer.OrdinalIgnoreCase);
 
-		// Stand-in rows: ids, prices and goals chosen here (say so when a client shows other values).
-		const string Defaults = @"
-INSERT INTO base_skill (id, openLV, moneyType, moneyLvUp, maxLv) VALUES
- (101, 3, 1, 200, 50), (102, 6, 1, 300, 50), (103, 10, 1, 400, 50), (104, 15, 1, 600, 50),
- (105, 20, 1, 800, 50), (106, 25, 1, 1000, 50), (107, 30, 2, 20, 50), (108, 40, 2, 30, 50);
-INSERT INTO base_itembuy (id, openLV, moneyType, moneyLvUp) VALUES (101, 5, 2, 100), (102, 10, 2, 200), (103, 15, 2, 300);
-INSERT INTO base_equip (id, type, quality, star, property) VALUES
- (1, 1, 1, 1, '{""heroCrit"":0.01}'), (2, 2, 1, 1, '{""heroAtkAdd"":0.02}'), (3, 3, 1, 1, '{""heroCritDamage"":0.02}'),
- (4, 1, 2, 2, '{""heroCrit"":0.02}'), (5, 2, 2, 2, '{""heroAtkAdd"":0.04}'), (6, 3, 2, 2, '{""heroCritDamage"":0.04}'),
- (7, 1, 3, 3, '{""heroCrit"":0.03}'), (8, 2, 3, 3, '{""heroAtkAdd"":0.06}'), (9, 3, 3, 3, '{""heroCritDamage"":0.06}'),
- (10, 1, 4, 5, '{""heroCrit"":0.05}'), (11, 2, 4, 5, '{""heroAtkAdd"":0.10}'), (12, 3, 4, 5, '{""heroCritDamage"":0.10}');
-INSERT INTO base_equipSuit (id, eids) VALUES (1, '1,2,3'), (2, '4,5,6'), (3, '7,8,9'), (4, '10,11,12');
-INSERT INTO base_cost_get (id, type, num, cost, get, isVideo, chargeId) VALUES
- (1, 2, 1, 0, '100,200,400,800,1600,3200,6400,12800,25600', 1, 0),
- (2, 2, 1, 10, '500,1000,2000,4000,8000,16000,32000,64000,128000', 0, 0),
- (3, 2, 1, 50, '3000,6000,12000,24000,48000,96000,192000,384000,768000', 0, 0),
- (4, 1, 1, 0, '2', 1, 0), (5, 1, 1, 10, '5', 0, 0), (6, 1, 1, 30, '20', 0, 0), (7, 1, 1, 0, '0', 2, 6);
-INSERT INTO base_charge (id, fpid, price, spar, picid, firtPrize) VALUES
- (1, 1, 0.99, 60, 'spar1', ''), (2, 2, 4.99, 330, 'spar2', ''), (3, 3, 9.99, 700, 'spar3', ''),
- (4, 4, 4.99, 0, 'money', 'gold:20000,spar:100,action:20'), (5, 5, 9.99, 0, 'goldEquip', '10,11,12'), (6, 6, 1.99, 0, 'action', '');
+		// The stand-in's own table: the gift codes it accepts, each once (Gift.getPrize).
+		const string GiftCodes = @"
 INSERT INTO gift_code (cdkey, prizes) VALUES ('WELCOME', 'gold:1000,spar:50,action:5'), ('GOLD', 'gold:500');
 ";
 
 		static Tables()
 		{
-			Load(Defaults, tables);
-			// base_relics: 8 slots for each chapter 1..9 and for the endless copy 100; id = copy*100+slot+1.
-			List<Row> relics = new List<Row>();
-			foreach (int copy in new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 100 })
-				for (int slot = 0; slot < 8; slot++)
-					relics.Add(new Row { ["id"] = (copy * 100 + slot + 1).ToString(), ["copy"] = copy.ToString(), ["relicsId"] = slot.ToString() });
-			tables["base_relics"] = relics;
-			// base_achieve: chains of 5 levels per type (see Api.Progress for what each type counts).
-			int[][] goals = { new[] { 5, 10, 20, 50, 100 }, new[] { 1, 3, 5, 7, 9 }, new[] { 100, 500, 2000, 5000, 20000 },
-				new[] { 1, 3, 5, 10, 20 }, new[] { 10, 20, 30, 50, 80 }, new[] { 1, 3, 5, 10, 20 } };
-			List<Row> ach = new List<Row>();
-			for (int t = 1; t <= goals.Length; t++)
-				for (int lv = 1; lv <= 5; lv++)
-					ach.Add(new Row { ["id"] = (t * 100 + lv).ToString(), ["lv"] = lv.ToString(), ["type"] = t.ToString(),
-						["goal"] = goals[t - 1][lv - 1].ToString(), ["prizes"] = "spar:" + (10 * lv) });
-			tables["base_achieve"] = ach;
+			Load(GiftCodes, tables);
 		}
 
 		public static List<Row> Rows(string table)
