@@ -31,7 +31,7 @@ namespace GameServer
 		List<JsonData> pets = new List<JsonData>(), equips = new List<JsonData>(), copies = new List<JsonData>(),
 			relics = new List<JsonData>(), skills = new List<JsonData>(), itemBuys = new List<JsonData>(),
 			achieves = new List<JsonData>(), gifts = new List<JsonData>(), ads = new List<JsonData>();
-		int lastCid = 1001, kills;
+		int lastCid = 1001, kills, goldEarned;
 		int now;
 
 		public Api() { NewPlayer(); }
@@ -263,6 +263,7 @@ namespace GameServer
 			int cid = (int)L(a, "cid");
 			bool win = a.ContainsKey("win") && a["win"] != null && (a["win"].IsBoolean ? (bool)a["win"] : L(a, "win") != 0);
 			Add("gold", Math.Max(0, L(a, "getGold")));
+			goldEarned += (int)Math.Max(0, L(a, "getGold"));
 			Add("spar", Math.Max(0, L(a, "diamondCount")));
 			kills += (int)Math.Max(0, L(a, "killNum"));
 			List<JsonData> changedCopies = new List<JsonData>(), changedRelics = new List<JsonData>();
@@ -500,17 +501,14 @@ namespace GameServer
 			return r;
 		}
 
-		// ---- achievements: progress by type (1 hero level, 2 chapters cleared, 3 kills, 4 dragons, 5 best wave, 6 shares)
+		// ---- achievements: progress by type, as base_achieve names them (1 gold earned in fights, 2 dragons, 3 kills)
 		int Progress(int type)
 		{
 			switch (type)
 			{
-				case 1: return I(Pet(1001), "lv");
-				case 2: return copies.Count(c => I(c, "isPass") >= 1);
+				case 1: return goldEarned;
+				case 2: return I(user, "killDragonNum");
 				case 3: return kills;
-				case 4: return I(user, "killDragonNum");
-				case 5: return I(user, "waveNum");
-				case 6: return I(user, "shareCity");
 			}
 			return 0;
 		}
