@@ -26,7 +26,6 @@ namespace UnityEngine
 			return bundle;
 		}
 
-		public static AssetBundle LoadFromFile(string path) { return File.Exists(path) ? FromBytes(File.ReadAllBytes(path), Path.GetFileName(path)) : null; }
 
 		string Entry(string assetName)
 		{
@@ -35,7 +34,6 @@ namespace UnityEngine
 		}
 
 		public bool Contains(string assetName) { return Entry(assetName) != null; }
-		public string[] GetAllAssetNames() { return entries.Keys.ToArray(); }
 
 		public T LoadAsset<T>(string assetName) where T : Object { return LoadAsset(assetName, typeof(T)) as T; }
 		public Object LoadAsset(string assetName) { return LoadAsset(assetName, null); }
@@ -113,7 +111,6 @@ namespace UnityEngine
 		public string[] GetAllAssetBundlesWithVariant() { return rows.Keys.Where(k => k.Contains('.')).ToArray(); }
 		public Hash128 GetAssetBundleHash(string name) { string[] r; return rows.TryGetValue(name, out r) ? Hash128.Parse(r[0]) : default(Hash128); }
 		public string[] GetAllDependencies(string name) { string[] r; return rows.TryGetValue(name, out r) ? r.Skip(1).ToArray() : new string[0]; }
-		public string[] GetDirectDependencies(string name) { return GetAllDependencies(name); }
 	}
 
 	public struct Hash128
@@ -142,11 +139,5 @@ namespace UnityEngine
 			File.WriteAllBytes(file, data);
 		}
 		public static bool IsVersionCached(string url, Hash128 hash) { return File.Exists(FileFor(url, hash)); }
-		public static bool CleanCache()
-		{
-			string dir = Path.Combine(Application.persistentDataPath, "Caching");
-			if (Directory.Exists(dir)) Directory.Delete(dir, true);
-			return true;
-		}
 	}
 }

@@ -182,7 +182,6 @@ namespace UnityEngine
 			if (w is Coroutine) return ((Coroutine)w).done;
 			if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
 			if (w is WWW) return ((WWW)w).isDone;
-			if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
 			return true;
 		}
 
@@ -287,10 +286,8 @@ namespace UnityEngine
 		static float _time, _delta, _real;
 		public static float time { get { return _time; } }
 		public static float deltaTime { get { return _delta; } }
-		public static float unscaledDeltaTime { get { return EnginePlayer.FrameStep; } }
 		public static float fixedDeltaTime { get; set; } = EnginePlayer.FrameStep;
 		public static float realtimeSinceStartup { get { return _real; } }
-		public static float timeSinceLevelLoad { get { return _time; } }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		internal static void Reset() { _time = _delta = _real = 0; frameCount = 0; timeScale = 1f; }

@@ -107,11 +107,6 @@ namespace UnityEngine
 			foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (var c in components) if (c.GetType().Name == type && !c.destroyed) return c;
-			return null;
-		}
 		public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -127,15 +122,6 @@ namespace UnityEngine
 			if (!includeInactive && !go.activeSelf) return;
 			list.AddRange(go.GetComponents<T>());
 			foreach (var child in go._transform.children) Collect(child.gameObject, includeInactive, list);
-		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = _transform; t != null; t = t.parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null && !c.Equals(null)) return c;
-			}
-			return default(T);
 		}
 
 		public bool CompareTag(string tag) { return this.tag == tag; }
@@ -158,10 +144,6 @@ namespace UnityEngine
 			for (Transform t = _transform; t != null; t = t.parent)
 				foreach (var c in t.gameObject.components.ToArray())
 					if (c is MonoBehaviour) Messages.Call(c, methodName, value);
-		}
-		public void BroadcastMessage(string methodName, object value)
-		{
-			foreach (var mb in GetComponentsInChildren<MonoBehaviour>()) Messages.Call(mb, methodName, value);
 		}
 
 		static IEnumerable<GameObject> ActiveObjects() { return Live.Where(g => g.activeInHierarchy).ToArray(); }

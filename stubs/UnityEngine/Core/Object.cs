@@ -36,7 +36,6 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			EnginePlayer.ScheduleDestroy(obj, Time.time + t);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EnginePlayer.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -45,10 +44,8 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Clone(original, null, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, null, null, parent); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, null, null, parent); }
 
 		static Object Clone(Object original, Vector3? pos, Quaternion? rot, Transform parent)
 		{

@@ -13,8 +13,6 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogException(Exception e) { LogError(e); }
 	}
 
 	public static class Application
@@ -33,14 +31,11 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isEditor { get { return false; } }
-		public static string loadedLevelName { get { return EnginePlayer.CurrentScene; } }
 		// The addresses the game asked to open in a browser.
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("[engine] open url: " + url); }
 		public static void Quit() { EnginePlayer.QuitRequested = true; Debug.Log("[engine] quit"); }
 		public static void LoadLevel(string name) { EnginePlayer.RequestScene(name, false); }
-		public static void LoadLevel(int index) { EnginePlayer.RequestScene("#" + index, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { return EnginePlayer.RequestScene(name, false); }
 		public static AsyncOperation LoadLevelAsync(int index) { return EnginePlayer.RequestScene("#" + index, false); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return EnginePlayer.RequestScene(name, true); }
@@ -82,50 +77,34 @@ namespace UnityEngine
 		}
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			string v; float f;
-			return Values.TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : defaultValue;
-		}
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Set("", ""); }
-		public static void DeleteAll() { Values.Clear(); File.Delete(FilePath); }
-		public static void Save() { }
 	}
 
 	public static class Screen
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static int sleepTimeout { get; set; }
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get; set; } = "stand-in-device";
 		public static string deviceModel { get { return "stand-in"; } }
-		public static string deviceName { get { return Environment.MachineName; } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-		public static int systemMemorySize { get { return 4096; } }
-		public static string graphicsDeviceName { get { return "none"; } }
 	}
 
-	// Input of this stand-in: the host presses keys or touches for the next frame.
+	// Input of this stand-in: the host presses keys for the next frame; there is no mouse or touch.
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-		static bool mouseDown;
 		public static Vector3 mousePosition { get; set; }
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
+		public static bool GetMouseButtonDown(int button) { return false; }
 		public static void PressKey(KeyCode key) { down.Add(key); }
-		public static void PressMouse(Vector3 position) { mousePosition = position; mouseDown = true; }
-		internal static void EndFrame() { down.Clear(); mouseDown = false; }
+		internal static void EndFrame() { down.Clear(); }
 		internal static void Reset() { EndFrame(); mousePosition = Vector3.zero; }
 	}
 
@@ -138,13 +117,6 @@ namespace UnityEngine
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
@@ -161,7 +133,6 @@ namespace UnityEngine
 		public bool isDone { get { return _done; } }
 		public float progress { get { return _done ? 1f : 0f; } }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 		internal virtual void Finish(Object result) { _done = true; }
 	}
 	public class ResourceRequest : AsyncOperation

@@ -90,9 +90,6 @@ namespace UnityEngine
 			_parent.children.Remove(this);
 			_parent.children.Insert(Math.Max(0, Math.Min(index, _parent.children.Count)), this);
 		}
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
 		// A child by name, or by a path such as "a/b".
 		public Transform Find(string name)
@@ -133,11 +130,6 @@ namespace UnityEngine
 			set { Vector2 d = value - offsetMax; sizeDelta += d; anchoredPosition += new Vector2(d.x * pivot.x, d.y * pivot.y); }
 		}
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-		}
-		public enum Axis { Horizontal, Vertical }
 
 		internal override void CopyRect(Transform from)
 		{
