@@ -246,8 +246,7 @@ namespace GameServer
 		int NextCopy(int cid)
 		{
 			List<int> ids = Tables.Rows("base_copy").Where(c => c.Int("EndLess") == 1).Select(c => c.Int("id")).Where(i => i > cid).OrderBy(i => i).ToList();
-			if (Tables.Rows("base_copy").Count > 0) return ids.Count > 0 ? ids[0] : 0;
-			return cid < 1009 ? cid + 1 : 0;
+			return ids.Count > 0 ? ids[0] : 0;
 		}
 
 		JsonData GoFight(JsonData r, int cid, int cost)

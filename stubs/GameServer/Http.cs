@@ -1,6 +1,6 @@
 // A stand-in of the game's servers (not the real ones): the HTTP side-services, on 127.0.0.1 only.
 //   GET .../GetUrlAll.php?channelid=&version=        -> plain text: this server's CDN base URL (http://<Host>/cdn/)
-//   GET /cdn/<path>                                   -> a file under --root (version.txt is made when absent)
+//   GET /cdn/<path>                                   -> a file under --root
 //   GET .../auth/amfphp/Services/Server.php?api=...   -> JSON: User.login, User.register, User.register1,
 //       User.boundEmail, SDK.login (the verify step) and Charge.genOrder (an order id; never paid).
 // Errors are {"err":"text"} (what StarBaseSDK, LoginPanel and PanelBinDingMail read), User.register1 adds
@@ -23,18 +23,17 @@ namespace GameServer
 		class Account { public string Name, Password, Email, Openid, Session; }
 
 		readonly Api api;
-		readonly string root, platform;
+		readonly string root;
 		readonly TcpListener listener;
 		readonly object gate = new object();
 		readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 		int nextOpenid = 100001, nextOrder = 1;
 		public readonly int Port;
 
-		public Http(Api api, string root, string platform, int port)
+		public Http(Api api, string root, int port)
 		{
 			this.api = api;
 			this.root = Path.GetFullPath(root ?? ".");
-			this.platform = platform;
 			listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			Port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -130,20 +129,12 @@ namespace GameServer
 
 		static string Decode(string s) { return Uri.UnescapeDataString(s.Replace('+', ' ')); }
 
-		/// <summary>A file under the root; a missing version.txt is made as [md5 of the platform manifest, size of assetbundleinfo].</summary>
+		/// <summary>A file under the root.</summary>
 		byte[] File(string rel)
 		{
 			string full = Path.GetFullPath(Path.Combine(root, rel));
 			if (!full.StartsWith(root.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar)) return null;
-			if (System.IO.File.Exists(full)) return System.IO.File.ReadAllBytes(full);
-			if (Path.GetFileName(full) != "version.txt") return null;
-			string dir = Path.GetDirectoryName(full);
-			string manifest = Path.Combine(dir, platform ?? Path.GetFileName(dir));
-			if (!System.IO.File.Exists(manifest)) return null;
-			string md5 = string.Concat(MD5.HashData(System.IO.File.ReadAllBytes(manifest)).Select(b => b.ToString("x2")));
-			string info = Path.Combine(dir, "assetbundleinfo");
-			long size = System.IO.File.Exists(info) ? new FileInfo(info).Length : 0;
-			return Encoding.UTF8.GetBytes("[\"" + md5 + "\",\"" + size + "\"]");
+			return System.IO.File.Exists(full) ? System.IO.File.ReadAllBytes(full) : null;
 		}
 
 		JsonData Service(string name, Dictionary<string, string> q)
@@ -198,7 +189,7 @@ namespace GameServer
 						r["sessionkey"] = P("sessionkey");
 						return r;
 					case "Charge.genOrder":
-						bool listed = Tables.Rows("base_charge").Count == 0 || Tables.Rows("base_charge").Any(c => c.Str("fpid") == P("fpid"));
+						bool listed = Tables.Rows("base_charge").Any(c => c.Str("fpid") == P("fpid"));
 						if (P("fpid") == string.Empty || !listed) { r["err_code"] = 1; return Err(r, "No such product."); }
 						if (P("sessionkey") == string.Empty) { r["err_code"] = 2; return Err(r, "Not logged in."); }
 						r["id"] = DateTime.UtcNow.ToString("yyyyMMdd") + (nextOrder++).ToString("D6");

@@ -1,9 +1,9 @@
 // A stand-in of the game's servers (not the real ones): one console program on 127.0.0.1 that is the
 // world and game socket server (the protocol of src/Server/) and the HTTP side-services.
-//   GameServer [--port N] [--http-port M] [--root DIR] [--assets DIR] [--db FILE|DIR] [--version V] [--platform NAME]
+//   GameServer [--port N] [--http-port M] [--root DIR] [--assets DIR] [--db FILE|DIR] [--version V]
 // 0 (the default) picks a free port; the chosen ones are printed as "socket <port>" and "http <port>".
 // --root: the CDN folder served under /cdn/ (a new temp folder when only --assets is given);
-// --assets: bundle sources (Assets/Bundles) packed at start into <root>/<platform>/ (Bundles.cs; platform default Android);
+// --assets: bundle sources (Assets/Bundles) packed at start into <root>/Android/ (Bundles.cs);
 // --db: the game database as SQL text (prices, tables);
 // --version: what World.version answers (empty skips the client's version check).
 using System;
@@ -23,7 +23,7 @@ namespace GameServer
 			Dictionary<string, string> opt = new Dictionary<string, string>();
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
-				if (!args[i].StartsWith("--")) { Console.Error.WriteLine("usage: GameServer [--port N] [--http-port M] [--root DIR] [--assets DIR] [--db FILE|DIR] [--version V] [--platform NAME]"); return 2; }
+				if (!args[i].StartsWith("--")) { Console.Error.WriteLine("usage: GameServer [--port N] [--http-port M] [--root DIR] [--assets DIR] [--db FILE|DIR] [--version V]"); return 2; }
 				opt[args[i].Substring(2)] = args[i + 1];
 			}
 			string v;
@@ -34,9 +34,8 @@ namespace GameServer
 			listener.Start();
 			api.SocketPort = ((IPEndPoint)listener.LocalEndpoint).Port;
 			string root = opt.TryGetValue("root", out v) ? v : opt.ContainsKey("assets") ? Directory.CreateTempSubdirectory("gameserver-cdn-").FullName : ".";
-			string platform = opt.TryGetValue("platform", out v) ? v : null;
-			if (opt.TryGetValue("assets", out v)) Bundles.Pack(v, root, platform ?? "Android");
-			Http http = new Http(api, root, platform,
+			if (opt.TryGetValue("assets", out v)) Bundles.Pack(v, root, "Android");
+			Http http = new Http(api, root,
 				opt.TryGetValue("http-port", out v) ? int.Parse(v) : 0);
 			api.HttpPort = http.Port;
 			http.Start();

@@ -8,7 +8,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security.Cryptography;
 using System.Text;
 using LitJson;
 
@@ -16,27 +15,6 @@ namespace GameServer
 {
 	public static class Protocol
 	{
-		/// <summary>MsgCoder.token, the key used while MsgCoder.sectionKey is null.</summary>
-		public const string Token = "123456";
-		/// <summary>MsgCoder.publicKey as the source has it.</summary>
-		public const string PublicKey = "PUBLIC_KEY_PLACEHOLDER";
-
-		public static string Md5Hex(string s)
-		{
-			byte[] h = MD5.HashData(Encoding.UTF8.GetBytes(s));
-			StringBuilder sb = new StringBuilder();
-			foreach (byte b in h) sb.Append(b.ToString("x2"));
-			return sb.ToString();
-		}
-
-		/// <summary>MsgCoder.encrypt (Encoding.Default is UTF-8 on .NET and on Unity's Mono).</summary>
-		public static string Encrypt(string data, string key = null)
-		{
-			string inner = Convert.ToBase64String(Encoding.UTF8.GetBytes(data));
-			string md5 = Md5Hex((key ?? Token) + PublicKey);
-			return Convert.ToBase64String(Encoding.UTF8.GetBytes(md5 + inner));
-		}
-
 		/// <summary>
 		/// MsgCoder.decrypt, tolerant of any key: the outer Base64 holds a 32-char MD5 hex prefix and
 		/// then the inner Base64. A field sent in plain text (MsgCoder.isSecret false) is returned as is.
@@ -72,18 +50,6 @@ namespace GameServer
 			return buf;
 		}
 
-		/// <summary>A client request frame as ServerCmd.CommonAPI builds it (used by the self-test).</summary>
-		public static byte[] Request(string api, JsonData args, string key = null)
-		{
-			JsonData msg = new JsonData();
-			msg["0"] = 53;
-			msg["1"] = 0;
-			msg["2"] = 0;
-			msg["api"] = Encrypt(api, key);
-			msg["parms"] = Encrypt(args.ToJson(), key);
-			return Frame(msg.ToJson());
-		}
-
 		/// <summary>The reply frame: {"0":8,"1":content,"SIG":sig}.</summary>
 		public static byte[] Reply(JsonData content, string sig)
 		{
@@ -97,15 +63,13 @@ namespace GameServer
 
 	/// <summary>
 	/// Byte-by-byte frame reader like JsonCoder.ByteDecoder: it resyncs on a header byte that does not
-	/// match and keeps frames split across reads. It also takes a little-endian header (0A 00 00 00 and
-	/// a little-endian length), in case the client's ByteBuffer writes that way.
+	/// match and keeps frames split across reads.
 	/// </summary>
 	public class FrameReader
 	{
 		readonly byte[] head = new byte[8];
 		int headSize;
 		int need = -1;
-		bool little;
 		MemoryStream body;
 
 		public List<string> Feed(byte[] data, int count)
@@ -118,19 +82,13 @@ namespace GameServer
 				{
 					if (headSize < 4)
 					{
-						bool ok;
-						if (headSize == 0) { ok = b == 0 || b == 10; little = b == 10; }
-						else if (headSize < 3) ok = b == 0;
-						else ok = little ? b == 0 : b == 10;
-						if (!ok) { headSize = 0; if (b == 10) { little = true; head[headSize++] = b; } continue; }
+						if (b != (headSize < 3 ? 0 : 10)) { headSize = 0; continue; }
 						head[headSize++] = b;
 						continue;
 					}
 					head[headSize++] = b;
 					if (headSize < 8) continue;
-					int len = little
-						? head[4] | (head[5] << 8) | (head[6] << 16) | (head[7] << 24)
-						: (head[4] << 24) | (head[5] << 16) | (head[6] << 8) | head[7];
+					int len = (head[4] << 24) | (head[5] << 16) | (head[6] << 8) | head[7];
 					headSize = 0;
 					if (len < 0) continue;
 					need = len;

@@ -48,7 +48,7 @@ INSERT INTO gift_code (cdkey, prizes) VALUES ('WELCOME', 'gold:1000,spar:50,acti
 			return null;
 		}
 
-		/// <summary>Loads SQL text files (a file, or every *.sql under a folder); each table found replaces the default one.</summary>
+		/// <summary>Loads SQL text files (a file, or every *.sql under a folder); each table found is kept by its name.</summary>
 		public static void LoadSql(string path)
 		{
 			List<string> files = new List<string>();

@@ -17,7 +17,7 @@ namespace Game.Tests
 			Assert.Equal(30f, copy.GoldOut / copy.goldNum);
 			Assert.Equal(new List<int> { 100301, 100302, 100303 }, FightEnemyData.getCopyData(1003).c_Wave);
 
-			List<Base_copy> chapters = Singleton.Instance.DBH.SelectDB<Base_copy>("base_copy", "EndLess=" + Base_copy.TYPE_NORMAL, "");
+			List<Base_copy> chapters = Singleton.Instance.sqlManager.Query<Base_copy>("select * from base_copy where EndLess=?", Base_copy.TYPE_NORMAL);
 			Assert.Equal(9, chapters.Count);
 			foreach (Base_copy c in chapters)
 			{
@@ -26,7 +26,7 @@ namespace Game.Tests
 					F_WaveData wd = GameDataPraser.BaseFight(FightEnemyData.GetBaseFight(wave));
 					Assert.True(wd != null, "copy " + c.id + ": no wave " + wave);
 					foreach (F_EnemyData e in wd.enemys)
-						Assert.True(Singleton.Instance.DBH.SelectFirstDB<Base_enemy>("base_enemy", "id=" + e.id, string.Empty) != null, "wave " + wave + ": no enemy " + e.id);
+						Assert.True(Singleton.Instance.DBH.GetBaseData<Base_enemy>(e.id) != null, "wave " + wave + ": no enemy " + e.id);
 				}
 			}
 		}

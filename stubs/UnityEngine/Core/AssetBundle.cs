@@ -107,7 +107,6 @@ namespace UnityEngine
 				if (parts.Length >= 2) rows[parts[0]] = parts.Skip(1).ToArray();
 			}
 		}
-		public string[] GetAllAssetBundles() { return rows.Keys.ToArray(); }
 		public string[] GetAllAssetBundlesWithVariant() { return rows.Keys.Where(k => k.Contains('.')).ToArray(); }
 		public Hash128 GetAssetBundleHash(string name) { string[] r; return rows.TryGetValue(name, out r) ? Hash128.Parse(r[0]) : default(Hash128); }
 		public string[] GetAllDependencies(string name) { string[] r; return rows.TryGetValue(name, out r) ? r.Skip(1).ToArray() : new string[0]; }

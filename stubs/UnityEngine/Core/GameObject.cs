@@ -43,7 +43,6 @@ namespace UnityEngine
 		{
 			get { return !isAsset && !destroyed && _active && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool isStatic { get; set; }
 
 		public void SetActive(bool value)
 		{

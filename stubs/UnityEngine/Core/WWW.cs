@@ -1,5 +1,5 @@
 // Plain stand-in of the Unity engine (not Unity's code): WWW as a real HTTP GET (and file://).
-// EnginePlayer.HttpHost (setting GAME_HTTP_HOST, e.g. "127.0.0.1:8080") points every http address
+// WWW.HostOverride (setting GAME_HTTP_HOST, e.g. "127.0.0.1:8080") points every http address
 // the game names at that host, so that no run reaches the addresses written in the code.
 using System;
 using System.IO;
@@ -42,7 +42,6 @@ namespace UnityEngine
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url, true, hash); }
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, true, Hash128.Parse(version.ToString())); }
 
 		public static string Redirect(string url)
 		{

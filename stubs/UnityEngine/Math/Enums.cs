@@ -18,9 +18,7 @@ namespace UnityEngine
 	public enum RigidbodyConstraints2D
 	{
 		None = 0,
-		FreezePositionX = 1,
 		FreezePositionY = 2,
-		FreezePosition = 3,
 		FreezeRotation = 4,
 		FreezeAll = 7
 	}
@@ -28,20 +26,15 @@ namespace UnityEngine
 	public enum RenderMode
 	{
 		ScreenSpaceOverlay = 0,
-		ScreenSpaceCamera = 1,
-		WorldSpace = 2
+		ScreenSpaceCamera = 1
 	}
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
 		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16
+		Android = 11
 	}
 
 	public enum NetworkReachability
@@ -53,8 +46,6 @@ namespace UnityEngine
 
 	public enum FullScreenMovieControlMode
 	{
-		Full = 0,
-		Minimal = 1,
 		CancelOnInput = 2,
 		Hidden = 3
 	}

@@ -35,29 +35,6 @@ namespace UnityEngine
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float m12 = 2f * (y * z - w * x);
-				float ex, ey, ez;
-				if (Math.Abs(m12) < 0.99999f)
-				{
-					ex = (float)Math.Asin(-m12);
-					ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-					ez = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-				}
-				else
-				{
-					ex = m12 < 0f ? (float)Math.PI / 2f : -(float)Math.PI / 2f;
-					ey = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-					ez = 0f;
-				}
-				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-			}
-			set { this = Euler(value); }
-		}
-
 		private static float Wrap(float a)
 		{
 			a %= 360f;

@@ -12,8 +12,6 @@ namespace UnityEngine
 	{
 		Began = 0,
 		Moved = 1,
-		Stationary = 2,
-		Ended = 3,
-		Canceled = 4
+		Ended = 3
 	}
 }

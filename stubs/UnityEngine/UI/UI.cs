@@ -37,7 +37,7 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
+		public enum Type { Simple, Sliced }
 
 		public Sprite sprite;
 		public Type type;
