@@ -17,7 +17,7 @@ public static class Program
 		return reached ? 0 : 1;
 	}
 
-	// The first scene: the logo step and the cover with the objects its fields name; the main scene's edge.
+	// The first scene: the logo step, the cover with the objects its fields name and the login canvas; the main scene's edge.
 	public static Cover Boot()
 	{
 		new GameObject("Logo").AddComponent<LogoScript>();
@@ -26,6 +26,7 @@ public static class Program
 		cover.logoMovie = new GameObject("logoMovie");
 		cover.bgObj = new GameObject("bgObj");
 		cover.versionTxt = new GameObject("versionTxt").AddComponent<Text>();
+		new GameObject("CanvasLogin", typeof(Canvas));
 		EnginePlayer.SceneLoaded += name =>
 		{
 			if (name != "Scene_MainCopy") return;

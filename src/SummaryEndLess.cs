@@ -109,7 +109,7 @@ public class SummaryEndLess : MonoBehaviour
             // try skips WinData and asks for a new endless fight instead.
             if (isHasAction == true)
             {
-                GameUtils.WinData(cbFightWinJS);//胜利后的
+                GameUtils.WinData(cbFightWinJS, true);//胜利后的
             }
             else
             {

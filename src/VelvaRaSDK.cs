@@ -462,6 +462,11 @@ public class VelvaRaSDK : MonoBehaviour {
         {
             GameObject.Destroy(obj);
         }
+        obj = GameObject.Find("TimerGlobal(Clone)");
+        if (obj)
+        {
+            GameObject.Destroy(obj);
+        }
         Application.LoadLevelAsync("CoverRe");
     }
     void LogoutFailed(string msg)

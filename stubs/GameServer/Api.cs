@@ -19,7 +19,7 @@ namespace GameServer
 		const int ChestSpar = 150; // EquipBox: gem chest
 
 		public int SocketPort, HttpPort;
-		public string Version = string.Empty;
+		public string Version = string.Empty, Notice = string.Empty;
 		public string LastOpenid = "0";
 		readonly object gate = new object();
 		readonly Random rnd = new Random();
@@ -207,8 +207,8 @@ namespace GameServer
 		JsonData Login(JsonData r)
 		{
 			Set(user, "timeLogin", now);
-			r["noticeIsShow"] = 0;
-			r["noticeInfo"] = string.Empty;
+			r["noticeIsShow"] = Notice.Length > 0 ? 1 : 0;
+			r["noticeInfo"] = Notice;
 			r["user_pet"] = ToArr(pets);
 			r["user_equip"] = ToArr(equips);
 			r["user_copy"] = ToArr(copies);

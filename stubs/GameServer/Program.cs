@@ -1,11 +1,12 @@
 // A stand-in of the game's servers (not the real ones): one console program on 127.0.0.1 that is the
 // world and game socket server (the protocol of src/Server/) and the HTTP side-services.
-//   GameServer [--port N] [--http-port M] [--root DIR] [--assets DIR] [--db FILE|DIR] [--version V]
+//   GameServer [--port N] [--http-port M] [--root DIR] [--assets DIR] [--db FILE|DIR] [--version V] [--notice TEXT]
 // 0 (the default) picks a free port; the chosen ones are printed as "socket <port>" and "http <port>".
 // --root: the CDN folder served under /cdn/ (a new temp folder when only --assets is given);
 // --assets: bundle sources (Assets/Bundles) packed at start into <root>/Android/ (Bundles.cs);
 // --db: the game database as SQL text (prices, tables);
-// --version: what World.version answers (empty skips the client's version check).
+// --version: what World.version answers (empty skips the client's version check);
+// --notice: the login notice Main.test carries (none when empty).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,13 +24,14 @@ namespace GameServer
 			Dictionary<string, string> opt = new Dictionary<string, string>();
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
-				if (!args[i].StartsWith("--")) { Console.Error.WriteLine("usage: GameServer [--port N] [--http-port M] [--root DIR] [--assets DIR] [--db FILE|DIR] [--version V]"); return 2; }
+				if (!args[i].StartsWith("--")) { Console.Error.WriteLine("usage: GameServer [--port N] [--http-port M] [--root DIR] [--assets DIR] [--db FILE|DIR] [--version V] [--notice TEXT]"); return 2; }
 				opt[args[i].Substring(2)] = args[i + 1];
 			}
 			string v;
 			if (opt.TryGetValue("db", out v)) Tables.LoadSql(v);
 			Api api = new Api();
 			if (opt.TryGetValue("version", out v)) api.Version = v;
+			if (opt.TryGetValue("notice", out v)) api.Notice = v;
 			TcpListener listener = new TcpListener(IPAddress.Loopback, opt.TryGetValue("port", out v) ? int.Parse(v) : 0);
 			listener.Start();
 			api.SocketPort = ((IPEndPoint)listener.LocalEndpoint).Port;

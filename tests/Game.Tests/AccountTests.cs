@@ -204,22 +204,5 @@ namespace Game.Tests
 			notice.onClick.Invoke();
 			Assert.Equal(on, Setting.SWITCH_NOTICE);
 		}
-
-		// J1's notice: when the login reply carries one, Cover shows it on the login canvas and loads the
-		// main scene only once the player closes it.
-		[Fact]
-		public void LoginNoticeShowsItsTextAndGoesOnWhenClosed()
-		{
-			GameObject canvas = Make("CanvasLogin");
-			bool loaded = false;
-			NoticeTip.showTip("今晚维护", canvas, () => loaded = true);
-			EnginePlayer.Step();
-			NoticeTip tip = canvas.GetComponentInChildren<NoticeTip>();
-			Assert.Equal("今晚维护", Txt(tip, "info"));
-			Assert.Equal(Language.Get("NoticeTip.1"), Txt(tip, "title"));
-			Assert.False(loaded);
-			tip.onClickClose();
-			Assert.True(loaded);
-		}
 	}
 }

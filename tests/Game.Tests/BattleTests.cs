@@ -64,7 +64,7 @@ namespace Game.Tests
 		}
 
 		// The Battle scene: cameras, the places coins and relics fly to, the pools, the tower, the hero's
-		// creator, the controls and LevelDataInit, which builds the rest when it wakes.
+		// creator, the controls, the level's title and LevelDataInit, which builds the rest when it wakes.
 		internal static LevelDataInit BattleScene()
 		{
 			KeptFromTheCover();
@@ -105,6 +105,9 @@ namespace Game.Tests
 			var creater = Node<PlayerCreater>(root, "playerCreater");
 			creater.mainCamera = cam.AddComponent<GameMainControl>();
 			creater.playUICtrl = holder.ui_ctrl;
+			var title = Node<TitleAnimation>(root, "title", typeof(CanvasGroup));
+			title.title1 = Node(title.gameObject, "title1", typeof(Text), typeof(CanvasGroup));
+			title.title2 = Node(title.gameObject, "title2", typeof(Text), typeof(CanvasGroup));
 			root.SetActive(true);
 			return level;
 		}
@@ -198,6 +201,8 @@ namespace Game.Tests
 			long gold = DataPort.user.data.gold;
 			StartBattle(0);
 			Assert.Equal(1001, LevelDataInit.levelID);
+			var title = UnityEngine.Object.FindObjectOfType<TitleAnimation>(); // the chapter's name, on two lines
+			Assert.Equal("第一章 幽暗森林", title.title1.GetComponent<Text>().text + " " + title.title2.GetComponent<Text>().text);
 			Assert.Equal(3, GameGlobal.level_creater.GetTotalWave()); // base_copy 1001: waves 100101..100103
 			Assert.Equal(12, GameGlobal.level_creater.EnemyCount()); // wave 100101: 4 + 2 enemies on each side
 			var hero = PlayerCreater.playerInstance;

@@ -1,5 +1,8 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
@@ -19,6 +22,73 @@ namespace Game.Tests
 			Assert.Contains("api Main.test", game.Server.Log);
 			Assert.True(Caching.IsVersionCached("http://127.0.0.1:" + game.Server.HttpPort + "/cdn/Android/db",
 				AssetBundles.AssetBundleManager.AssetBundleManifestObject.GetAssetBundleHash("db")));
+		}
+	}
+
+	// Boots of their own, each against a server stand-in started with its settings.
+	public class OwnBootTests
+	{
+		// J1's update check: a newer server version asks for the update (its button, Cover.updateVersion, opens
+		// the update page and quits) before any login; an older one (a build the stores still review) goes to
+		// the test world.
+		[Fact]
+		public void ANewerServerVersionAsksForTheUpdateAndAnOlderOneGoesToTheTestWorld()
+		{
+			using (var game = new BootedGame("--version 2.5", () => Object.FindObjectOfType<TipPanel>() != null))
+			{
+				TipPanel tip = Object.FindObjectOfType<TipPanel>();
+				Assert.Equal(Language.Get("Cover.1"), tip.infoText.text);
+				Assert.Equal("http://127.0.0.1:" + game.Server.HttpPort + "/", GameVO.updateHost);
+				Assert.DoesNotContain("api Main.test", game.Server.Log);
+			}
+			try
+			{
+				using (var game = new BootedGame("--version 0.5", () => EnginePlayer.Scenes.Contains("Scene_MainCopy")))
+				{
+					Assert.True(game.Reached);
+					Assert.False(GameVO.curStatus);
+				}
+			}
+			finally
+			{
+				GameVO.curStatus = true;
+			}
+		}
+
+		// J1's notice: the login reply carries one, Cover shows it on the login canvas and loads the main
+		// scene only once the player closes it.
+		[Fact]
+		public void LoginNoticeShowsItsTextAndGoesOnWhenClosed()
+		{
+			using (var game = new BootedGame("--notice 今晚维护", () => Object.FindObjectOfType<NoticeTip>() != null))
+			{
+				NoticeTip tip = Object.FindObjectOfType<NoticeTip>();
+				Text[] texts = tip.GetComponentsInChildren<Text>(true);
+				Assert.Equal("今晚维护", texts.First(t => t.name == "info").text);
+				Assert.Same(GameObject.Find("CanvasLogin").transform, tip.transform.parent);
+				EnginePlayer.RunFor(1f);
+				Assert.Equal(Language.Get("NoticeTip.1"), texts.First(t => t.name == "title").text);
+				Assert.DoesNotContain("Scene_MainCopy", EnginePlayer.Scenes);
+				tip.onClickClose();
+				Assert.True(EnginePlayer.RunUntilRealTime(() => EnginePlayer.Scenes.Contains("Scene_MainCopy"), 20));
+			}
+		}
+
+		// J2's timer lives across scenes: after the SDK reports a logout and the player logs in again there
+		// is one timer, not one more per login.
+		[Fact]
+		public void LoggingOutAndInAgainLeavesOneTimer()
+		{
+			using (new BootedGame())
+			{
+				Object.FindObjectOfType<VelvaRaSDK>().SendMessage("LogoutSucceed", "");
+				Assert.True(EnginePlayer.RunUntil(() => EnginePlayer.CurrentScene == "CoverRe", 5));
+				int scenes = EnginePlayer.Scenes.Count;
+				GameVO.WorldIP = "localhost"; // the world server's own address: outside the stand-in it is not the game server's
+				Program.Boot(); // the cover scene again
+				Assert.True(EnginePlayer.RunUntilRealTime(() => EnginePlayer.Scenes.Count > scenes && EnginePlayer.CurrentScene == "Scene_MainCopy", 60));
+				Assert.Single(Object.FindObjectsOfType<TimerGlobal>());
+			}
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace Game.Tests
 		public void EveryChapterHasItsWavesAndTheirEnemies()
 		{
 			Base_copy copy = DBUtils.SelectOne<Base_copy>("1003");
-			Assert.Equal("石像峡谷", copy.name);
+			Assert.Equal("第三章 石像峡谷", copy.name);
 			Assert.Equal(30f, copy.GoldOut / copy.goldNum);
 			Assert.Equal(new List<int> { 100301, 100302, 100303 }, FightEnemyData.getCopyData(1003).c_Wave);
 

@@ -127,10 +127,21 @@ namespace Game.Tests
 			Assert.Equal(Language.Get("SummaryEndLess.1", "2"), Field<Text>(summary, "txt_currWave").text);
 			Assert.Equal("+" + Math.Max(0, 2 - best), Field<Text>(summary, "txt_Spar").text);
 
+			// Going on reports the run as one that continues (the server takes its stamina) and starts the next.
+			scenes = EnginePlayer.Scenes.Count;
+			summary.onClickPlayGoOn();
+			Assert.True(SceneLoaded(scenes, "Battle"));
+			Assert.Contains("\"waveNum\":2,\"goOnEndLess\":1", game.Server.Log);
+			BattleScene();
+			EnginePlayer.RunFor(1f);
+			GameGlobal.level_creater.GetEnemyList()[0].transform.position = Vector3.zero;
+			Assert.True(EnginePlayer.RunUntil(() => UnityEngine.Object.FindObjectOfType<SummaryEndLess>() != null, 30));
+			summary = UnityEngine.Object.FindObjectOfType<SummaryEndLess>();
+
 			scenes = EnginePlayer.Scenes.Count;
 			summary.onClickBack();
 			Assert.True(SceneLoaded(scenes, "Scene_MainCopy"));
-			Assert.Contains("\"waveNum\":2,\"goOnEndLess\":0", game.Server.Log);
+			Assert.Contains("\"goOnEndLess\":0", game.Server.Log);
 			Assert.Equal(Math.Max(best, 2), DataPort.user.data.waveNum);
 			Assert.Equal(spar + Math.Max(0, 2 - best), DataPort.user.data.spar);
 		}

@@ -6,18 +6,19 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The server stand-in (stubs/GameServer) on free loopback ports, with the game pointed at it.
+	// The server stand-in (stubs/GameServer) on free loopback ports, with the game pointed at it;
+	// `settings` are more of its options ("--version 2.5").
 	public sealed class ServerStandIn : IDisposable
 	{
 		readonly Process process;
 		public readonly int SocketPort, HttpPort;
 		public readonly string Root = Path.Combine(Path.GetTempPath(), "game-tests-cdn", Guid.NewGuid().ToString("N"));
 
-		public ServerStandIn()
+		public ServerStandIn(string settings)
 		{
 			string bundles = Path.Combine(EnginePlayer.AssetsRoot, "Bundles");
 			var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" --port 0 --http-port 0"
-				+ " --assets \"" + bundles + "\" --db \"" + Path.Combine(bundles, "db") + "\" --root \"" + Root + "\"")
+				+ " --assets \"" + bundles + "\" --db \"" + Path.Combine(bundles, "db") + "\" --root \"" + Root + "\" " + settings)
 			{ RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
 			process = Process.Start(info);
 			process.ErrorDataReceived += (s, e) => { if (e.Data != null) Log += e.Data + "\n"; };
@@ -45,19 +46,23 @@ namespace Game.Tests
 	}
 
 	// The game booted once through the launcher's start, as a player would, up to the main scene;
-	// the tests of one collection go on from there.
+	// the tests of one collection go on from there. A test may boot its own against a server started
+	// with other settings, up to what it waits for.
 	public sealed class BootedGame : IDisposable
 	{
-		public readonly ServerStandIn Server = new ServerStandIn();
+		public readonly ServerStandIn Server;
 		public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		public readonly bool Reached;
 
-		public BootedGame()
+		public BootedGame() : this("", () => EnginePlayer.Scenes.Contains("Scene_MainCopy")) { }
+
+		internal BootedGame(string settings, Func<bool> until)
 		{
+			Server = new ServerStandIn(settings);
 			EnginePlayer.Reset();
 			Application.persistentDataPath = DataPath;
 			Program.Boot();
-			Reached = EnginePlayer.RunUntilRealTime(() => EnginePlayer.Scenes.Contains("Scene_MainCopy"), 60);
+			Reached = EnginePlayer.RunUntilRealTime(until, 60);
 		}
 
 		public void Dispose()
@@ -65,7 +70,11 @@ namespace Game.Tests
 			global::Server.SocketServer.UnInit();
 			SocketController.Reset();
 			EnginePlayer.Reset();
+			// The app's next start has no loader yet: LoadManager's static one would outlive the reset.
+			typeof(LoadManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			Server.Dispose();
+			// The game's socket sees the server go and drops itself, before a later boot makes a new one.
+			System.Threading.SpinWait.SpinUntil(() => !global::Server.Net.NetChannels.link.connect.connected, 5000);
 			try { Directory.Delete(DataPath, true); } catch (IOException) { }
 		}
 	}

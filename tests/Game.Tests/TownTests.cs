@@ -394,6 +394,7 @@ namespace Game.Tests
 			panel.OnClickPutOn();
 			User_equip item = DataPort.equip.GetAllUserEquip().First(e => e.e_id == vo.voBaseEquip.id);
 			Wait(() => DataPort.pet.GetUserPetBuyPID(1001).equip[item.type - 1] == item.id + "", "item worn");
+			Assert.NotEmpty(DataPort.equip.getEquipProperty(item.id)); // the stats of its base equip
 			Image slot = Field<GameObject>(box, "equip" + item.type).transform.Find("loadIco/ICO_LOAD").GetComponent<Image>();
 			Assert.Equal(vo.voBaseEquip.urlPic, slot.sprite.name);
 

@@ -26,7 +26,7 @@ namespace UnityEngine
 		}
 		public static string streamingAssetsPath { get { return Path.Combine(EnginePlayer.AssetsRoot, "StreamingAssets"); } }
 		public static string dataPath { get { return EnginePlayer.AssetsRoot; } }
-		public static string version { get; set; } = "1.0.0";
+		public static string version { get; set; } = "1.0";
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool runInBackground { get; set; }
