@@ -1,0 +1,74 @@
+using LitJson;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Scene;
+
+namespace Game.Tests
+{
+	// The enemies' own kinds and the chapters' bosses, who use their skills on the hero.
+	[Collection("booted")]
+	public class EnemyKindsTests : BattleJob
+	{
+		public EnemyKindsTests(BootedGame game) : base(game) { }
+
+		// Chapter 4's boss (4004, BossIceControl) drops its ice on the hero, who stays frozen for 3 s; the ice
+		// lands and the boss goes on until its next skill.
+		[Fact]
+		public void TheFourthChaptersBossFreezesTheHeroWithItsIce()
+		{
+			var boss = IceOnTheHero();
+			var hero = PlayerCreater.playerInstance.GetComponent<PlayerController>();
+			Assert.True(FightData.e_Ice);
+			Assert.Equal(RigidbodyConstraints2D.FreezeAll, hero.GetComponent<Rigidbody2D>().constraints);
+			EnginePlayer.RunFor(2.5f);
+			Assert.False(hero.enabled);
+			EnginePlayer.RunFor(0.7f);
+			Assert.True(hero.enabled);
+			Assert.False(FightData.e_Ice);
+			Assert.Equal(RigidbodyConstraints2D.FreezeRotation, hero.GetComponent<Rigidbody2D>().constraints);
+			Assert.False(boss.IsBossSKill);
+		}
+
+		// The bought battle item 102 shortens the freeze to 2.1 s.
+		[Fact]
+		public void WithItem102TheHeroThawsSooner()
+		{
+			DataPort.itembuy.Load(JsonMapper.ToObject("{\"id\":0,\"uid\":0,\"itemid\":102}")); // as the server reports the purchase
+			try
+			{
+				IceOnTheHero();
+				EnginePlayer.RunFor(2.5f);
+				Assert.True(PlayerCreater.playerInstance.GetComponent<PlayerController>().enabled);
+			}
+			finally { DataPort.itembuy.queue.RemoveAll(i => i.itemid == 102); }
+		}
+
+		// Chapter 4 until its boss comes; the boss lands, casts its ice, and the ice hits the hero and then the ground.
+		static AI_Base IceOnTheHero()
+		{
+			MenuBattleTests.UnlockChapters(4);
+			StartBattle(3);
+			var hero = PlayerCreater.playerInstance;
+			GameObject boss = null;
+			for (int guard = 0; guard < 20 && !boss; guard++)
+			{
+				foreach (var e in GameGlobal.level_creater.GetEnemyList() ?? new GameObject[0])
+					if (e.GetComponent<EnemyController>().isBoss) boss = e;
+					else while (e) Hit(hero, e);
+				EnginePlayer.RunFor(1f);
+			}
+			var ai = boss.GetComponent<AI_Base>();
+			Assert.Equal(4004, ai.EnemyId());
+			var ground = GameObject.FindWithTag("ground");
+			boss.transform.position = new Vector3(8f, 2f, 0f);
+			boss.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = ground });
+			Assert.True(EnginePlayer.RunUntil(() => Object.FindObjectOfType<BossIceTrigger>(), 12f));
+			Assert.True(ai.IsBossSKill);
+			var ice = Object.FindObjectOfType<BossIceTrigger>();
+			ice.SendMessage("OnTriggerEnter2D", hero.GetComponent<Collider2D>());
+			ice.SendMessage("OnTriggerEnter2D", ground.AddComponent<BoxCollider2D>());
+			EnginePlayer.Step();
+			return ai;
+		}
+	}
+}
