@@ -1,6 +1,6 @@
 // Plain stand-in of the Unity engine (not Unity's code): the part that Unity's player does.
 // A host (the launcher, the tests) resets it, steps frames or runs for a time; each frame calls
-// FixedUpdate, Start, Update, the due Invokes and coroutines, LateUpdate, then destroys and loads scenes.
+// FixedUpdate (once started), Start, Update, the due Invokes and coroutines, LateUpdate, then destroys and loads scenes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -102,7 +102,7 @@ namespace UnityEngine
 		static void Frame()
 		{
 			Time.Advance(FrameStep);
-			foreach (var b in Running()) Messages.Call(b, "FixedUpdate", null);
+			foreach (var b in Running()) if (b.started) Messages.Call(b, "FixedUpdate", null);
 			Resume(c => c.waitFor is WaitForFixedUpdate);
 			foreach (var b in Running())
 				if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Messages.Call(b, "Start", null); }
