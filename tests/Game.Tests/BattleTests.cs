@@ -281,6 +281,14 @@ namespace Game.Tests
 				Assert.False(overlay.mask);
 				Assert.All(enemies, e => Assert.False(e.GetComponent<AI_Base>().Pause_AI));
 
+				// An orb picked up shows the skill tutorial (Teach2); casting its skill ends it (EndTeach2).
+				var skill = SkillTests.PickUp(1);
+				var skillTeach = GameObject.Find("ui_teach_skill(Clone)");
+				Assert.True(skillTeach);
+				skill.SkillFight();
+				EnginePlayer.Step();
+				Assert.False(skillTeach);
+
 				// A step that is not the next one is ignored.
 				int reported = Lines(game.Server.Log, "api Mission.nextMission ");
 				TeachManager.teachID = 4; // the second fight's stage
