@@ -242,7 +242,7 @@ namespace Game.Tests
 		}
 
 		// The wins of the earlier chapters, reported as the game reports a won fight, until the player owns n chapters.
-		static void UnlockChapters(int n)
+		internal static void UnlockChapters(int n)
 		{
 			while (DataPort.copy.GetCopyAll().Count < n)
 			{

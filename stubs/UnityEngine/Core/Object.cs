@@ -68,7 +68,7 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}
 
-	// Instantiate: a deep copy of the hierarchy with its components and their serialized fields;
+	// Instantiate: a deep copy of the hierarchy with its components and their serialized fields (delegates are not);
 	// references inside the copied tree point at the copy, as Unity does.
 	static class Cloner
 	{
@@ -129,7 +129,7 @@ namespace UnityEngine
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					if (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), true)) list.Add(f);
 				}
 			}

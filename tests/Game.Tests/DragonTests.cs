@@ -1,0 +1,72 @@
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Scene;
+
+namespace Game.Tests
+{
+	// Chapter 9: the dragon (AI_Dragon, DragonStats, DragonEnemyController) and its skills' prefabs under enemys/dragon.
+	// There is no animation clip: the test sends the dragon's animation events as the engine would, to the animated body.
+	[Collection("booted")]
+	public class DragonTests : BattleJob
+	{
+		public DragonTests(BootedGame game) : base(game) { }
+
+		[Fact]
+		public void TheDragonClawsTheHeroAndTheHerosKillIsReportedAsTheWinOfChapterNine()
+		{
+			MenuBattleTests.UnlockChapters(9);
+			MainSelectCopy.OldCid = 8;
+			var tab = FightTab();
+			int scenes = EnginePlayer.Scenes.Count, kills = DataPort.user.data.killDragonNum;
+			tab.playBtn.ClickPlay();
+			Assert.True(SceneLoaded(scenes, "Battle"));
+			BattleScene();
+			EnginePlayer.RunFor(1f);
+			Assert.Equal(1009, LevelDataInit.levelID);
+			var hero = PlayerCreater.playerInstance;
+			foreach (var e in GameGlobal.level_creater.GetEnemyList()) while (e) Hit(hero, e); // wave 100901
+			Assert.True(EnginePlayer.RunUntil(() => Object.FindObjectOfType<AI_Dragon>(), 10)); // wave 100902
+			var ai = Object.FindObjectOfType<AI_Dragon>();
+			var dragon = ai.GetComponent<DragonEnemyController>();
+			var body = dragon.transform.Find("body").gameObject;
+
+			// Its first attack, the claw (the seed picks it): the claw's contact knocks a piece of gear off the hero.
+			Random.InitState(1);
+			Assert.True(EnginePlayer.RunUntil(() => ai.CurrentSkillId != 0, 10));
+			Assert.True(dragon.animator.GetCurrentAnimatorStateInfo(0).IsName("GD_zhua"));
+			var player = hero.GetComponent<PlayerController>();
+			body.SendMessage("DragonClaw");
+			var claw = Object.FindObjectOfType<DragonClawHitTirgger>();
+			claw.SendMessage("OnTriggerStay2D", hero.GetComponent<Collider2D>());
+			Assert.Equal(2, player.EquieNum());
+			EnginePlayer.RunFor(1f);
+			body.SendMessage("DragonClawEnd");
+			Assert.Equal(0, ai.CurrentSkillId);
+
+			// A hit while facing away does nothing.
+			Strike(hero, dragon, false);
+			Assert.Equal(dragon.fullHP, dragon.currentHP);
+
+			while (dragon.currentHP > 0) Strike(hero, dragon, true);
+			Assert.True(EnginePlayer.RunUntil(() => GameUtils.isGameWin, 20));
+			EnginePlayer.RunFor(3f);
+			var win = Object.FindObjectOfType<PanelRelicBag>();
+			scenes = EnginePlayer.Scenes.Count;
+			win.ClickPause();
+			Object.FindObjectOfType<PauseUI>().ClickExit();
+			Assert.True(SceneLoaded(scenes, "Scene_MainCopy"));
+			Assert.Contains("api Copy.endFight {\"cid\":1009,\"starNum\":5,", game.Server.Log);
+			Assert.Equal(1, DataPort.copy.GetSection(1009).isPass);
+			Assert.Equal(kills + 1, DataPort.user.data.killDragonNum);
+		}
+
+		// The hero attacks toward the dragon (or away), as the control the player taps does, and the engine reports their contact.
+		static void Strike(GameObject hero, Component dragon, bool toward)
+		{
+			bool left = dragon.transform.position.x < hero.transform.position.x;
+			(left == toward ? GameGlobal.playerUICtrl.leftButton : GameGlobal.playerUICtrl.rightButton).onClick.Invoke();
+			dragon.SendMessage("OnTriggerEnter2D", hero.GetComponent<Collider2D>());
+			EnginePlayer.Step();
+		}
+	}
+}
