@@ -47,7 +47,7 @@ namespace Game.Tests
 			Strike(hero, dragon, false);
 			Assert.Equal(dragon.fullHP, dragon.currentHP);
 
-			while (dragon.currentHP > 0) Strike(hero, dragon, true);
+			for (int i = 0; i < 1000 && dragon.currentHP > 0; i++) Strike(hero, dragon, true);
 			Assert.True(EnginePlayer.RunUntil(() => GameUtils.isGameWin, 20));
 			EnginePlayer.RunFor(3f);
 			var win = Object.FindObjectOfType<PanelRelicBag>();
