@@ -68,7 +68,7 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}
 
-	// Instantiate: a deep copy of the hierarchy with its components and their serialized fields (delegates are not);
+	// Instantiate: a deep copy of the hierarchy with its components and their serialized fields (no delegates: Unity serializes none);
 	// references inside the copied tree point at the copy, as Unity does.
 	static class Cloner
 	{
