@@ -5,6 +5,8 @@ namespace UnityEngine
 	{
 		private static System.Random rng = new System.Random();
 
+		public static void InitState(int seed) { rng = new System.Random(seed); }
+
 		// 0 to 1, both ends included.
 		public static float value => rng.Next(0, 0x1000001) / (float)0x1000000;
 
