@@ -43,6 +43,41 @@ namespace Game.Tests
 			finally { DataPort.itembuy.queue.RemoveAll(i => i.itemid == 102); }
 		}
 
+		// Chapter 7's sand worms of wave 100702 charge (crash 1: the FightUI's AI_SprintControl swaps their AI for AI_Sprint and
+		// sends them one at a time); one that reaches the fort stands there until its time runs out and the fort falls.
+		[Fact]
+		public void ChapterSevensChargerRunsAtTheFortAndBringsItDown()
+		{
+			MenuBattleTests.UnlockChapters(7);
+			MainSelectCopy.OldCid = 6;
+			var tab = FightTab();
+			int scenes = EnginePlayer.Scenes.Count;
+			tab.playBtn.ClickPlay();
+			Assert.True(SceneLoaded(scenes, "Battle"));
+			BattleScene();
+			EnginePlayer.RunFor(1f);
+			var hero = PlayerCreater.playerInstance;
+			AI_Sprint sprint = null;
+			for (int guard = 0; guard < 20 && !sprint; guard++)
+			{
+				foreach (var e in GameGlobal.level_creater.GetEnemyList() ?? new GameObject[0]) while (e) Hit(hero, e);
+				EnginePlayer.RunFor(1f);
+				sprint = Object.FindObjectOfType<AI_Sprint>();
+			}
+			Assert.Equal(7001, sprint.EnemyId());
+			Assert.False(sprint.GetComponent<AI_Enemy3>());
+			Assert.True(EnginePlayer.RunUntil(() => sprint.IsStart, 5));
+			var body = sprint.GetComponent<Rigidbody2D>();
+			Assert.True(body.velocity.x * sprint.transform.position.x < -25f * 15f); // far out and fast, toward the fort
+			for (int i = 0; i < 100 && Mathf.Abs(sprint.transform.position.x) > 3.8f; i++)
+			{
+				sprint.transform.position += (Vector3)body.velocity * Time.fixedDeltaTime; // as the physics would move it
+				EnginePlayer.Step();
+			}
+			Assert.NotNull(sprint.GetComponent<EnemyController>().over_time_bar);
+			Assert.True(EnginePlayer.RunUntil(() => GameUtils.isGameOver, 40));
+		}
+
 		// Chapter 4 until its boss comes; the boss lands, casts its ice, and the ice hits the hero and then the ground.
 		static AI_Base IceOnTheHero()
 		{
