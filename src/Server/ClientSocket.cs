@@ -178,8 +178,11 @@ namespace Server {
                 if( socket == null ) {
                     return true;
                 }
-                // Always returns true; the actual close finishes in CallbackDisconnect.
-                socket.BeginDisconnect(true, CallbackDisconnect, null);
+                // Always returns true; the socket is never reused after a disconnect, so it is closed at once.
+                isConnected = false;
+                socket.Close();
+                socket = null;
+                EvDisconnectState(true);
                 return true;
             }
 

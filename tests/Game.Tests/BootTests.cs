@@ -40,6 +40,9 @@ namespace Game.Tests
 				Assert.Equal(Language.Get("Cover.1"), tip.infoText.text);
 				Assert.Equal("http://127.0.0.1:" + game.Server.HttpPort + "/", GameVO.updateHost);
 				Assert.DoesNotContain("api Main.test", game.Server.Log);
+				tip.closeUI();
+				Assert.Equal(GameVO.updateHost, EnginePlayer.OpenedURL);
+				Assert.True(EnginePlayer.QuitRequested);
 			}
 			try
 			{

@@ -24,6 +24,7 @@ namespace UnityEngine
 		// Exceptions thrown by the game's scripts, logged as Unity does and kept here.
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 		public static bool QuitRequested { get; internal set; }
+		public static string OpenedURL { get; internal set; }
 
 		class Invocation { public MonoBehaviour target; public string name; public float time, repeat; }
 		class Pending { public Object obj; public float time; }
@@ -51,6 +52,7 @@ namespace UnityEngine
 			pendingScene = null;
 			SceneLoaded = null;
 			QuitRequested = false;
+			OpenedURL = null;
 			Time.Reset();
 			Resources.ClearCache();
 			Input.Reset();

@@ -31,8 +31,8 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; } = -1;
-		// No browser here: the address is logged.
-		public static void OpenURL(string url) { Debug.Log("[engine] open url: " + url); }
+		// No browser here: the address is logged and kept for the host.
+		public static void OpenURL(string url) { EnginePlayer.OpenedURL = url; Debug.Log("[engine] open url: " + url); }
 		public static void Quit() { EnginePlayer.QuitRequested = true; Debug.Log("[engine] quit"); }
 		public static void LoadLevel(string name) { EnginePlayer.RequestScene(name, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { return EnginePlayer.RequestScene(name, false); }
