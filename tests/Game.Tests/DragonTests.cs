@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Scene;
@@ -14,25 +15,13 @@ namespace Game.Tests
 		[Fact]
 		public void TheDragonClawsTheHeroAndTheHerosKillIsReportedAsTheWinOfChapterNine()
 		{
-			MenuBattleTests.UnlockChapters(9);
-			MainSelectCopy.OldCid = 8;
-			var tab = FightTab();
-			int scenes = EnginePlayer.Scenes.Count, kills = DataPort.user.data.killDragonNum;
-			tab.playBtn.ClickPlay();
-			Assert.True(SceneLoaded(scenes, "Battle"));
-			BattleScene();
-			EnginePlayer.RunFor(1f);
-			Assert.Equal(1009, LevelDataInit.levelID);
+			int kills = DataPort.user.data.killDragonNum;
+			var ai = Dragon(1);
 			var hero = PlayerCreater.playerInstance;
-			foreach (var e in GameGlobal.level_creater.GetEnemyList()) while (e) Hit(hero, e); // wave 100901
-			Assert.True(EnginePlayer.RunUntil(() => Object.FindObjectOfType<AI_Dragon>(), 10)); // wave 100902
-			var ai = Object.FindObjectOfType<AI_Dragon>();
 			var dragon = ai.GetComponent<DragonEnemyController>();
 			var body = dragon.transform.Find("body").gameObject;
 
 			// Its first attack, the claw (the seed picks it): the claw's contact knocks a piece of gear off the hero.
-			Random.InitState(1);
-			Assert.True(EnginePlayer.RunUntil(() => ai.CurrentSkillId != 0, 10));
 			Assert.True(dragon.animator.GetCurrentAnimatorStateInfo(0).IsName("GD_zhua"));
 			var player = hero.GetComponent<PlayerController>();
 			body.SendMessage("DragonClaw");
@@ -51,13 +40,61 @@ namespace Game.Tests
 			Assert.True(EnginePlayer.RunUntil(() => GameUtils.isGameWin, 20));
 			EnginePlayer.RunFor(3f);
 			var win = Object.FindObjectOfType<PanelRelicBag>();
-			scenes = EnginePlayer.Scenes.Count;
+			int scenes = EnginePlayer.Scenes.Count;
 			win.ClickPause();
 			Object.FindObjectOfType<PauseUI>().ClickExit();
 			Assert.True(SceneLoaded(scenes, "Scene_MainCopy"));
 			Assert.Contains("api Copy.endFight {\"cid\":1009,\"starNum\":5,", game.Server.Log);
 			Assert.Equal(1, DataPort.copy.GetSection(1009).isPass);
 			Assert.Equal(kills + 1, DataPort.user.data.killDragonNum);
+		}
+
+		// The armed charge zone kills the hero once: the death body takes the hero's place, the kill effect shows
+		// above it, and the loss is reported.
+		[Fact]
+		public void TheArmedChargeZoneKillsTheHeroOnceAndTheLossIsReported()
+		{
+			var ai = Dragon(13);
+			Assert.Equal(3, ai.CurrentSkillId);
+			var hero = PlayerCreater.playerInstance;
+			var body = ai.transform.Find("body").gameObject;
+			body.SendMessage("Absorption");
+			var zone = Object.FindObjectOfType<DragonHitTrigger>();
+			body.SendMessage("SKill3");
+			int scenes = EnginePlayer.Scenes.Count;
+			zone.SendMessage("OnTriggerStay2D", hero.GetComponent<Collider2D>());
+			zone.SendMessage("OnTriggerStay2D", hero.GetComponent<Collider2D>());
+			Assert.False(hero.activeSelf);
+			var fallen = FightData.GetPlayer();
+			Assert.Equal("player_die(Clone)", fallen.name);
+			var kill = Object.FindObjectsOfType<Transform>().Where(t => t.name == "fx_dragon_kill(Clone)").ToArray();
+			Assert.Equal(fallen.transform.position + new Vector3(0.7f, 2.3f, 0), Assert.Single(kill).position);
+			Assert.True(SceneLoaded(scenes, "Scene_MainCopy"));
+			string end = game.Server.Log.Split('\n').Last(l => l.StartsWith("api Copy.endFight "));
+			Assert.Contains("{\"cid\":1009,", end);
+			Assert.Contains(",\"win\":false,", end);
+			MainSelectCopy.isLose = false;
+		}
+
+		// Chapter 9 from the fight tab to the dragon's first attack, which the seed picks.
+		static AI_Dragon Dragon(int seed)
+		{
+			MenuBattleTests.UnlockChapters(9);
+			MainSelectCopy.OldCid = 8;
+			var tab = FightTab();
+			int scenes = EnginePlayer.Scenes.Count;
+			tab.playBtn.ClickPlay();
+			Assert.True(SceneLoaded(scenes, "Battle"));
+			BattleScene();
+			EnginePlayer.RunFor(1f);
+			Assert.Equal(1009, LevelDataInit.levelID);
+			var hero = PlayerCreater.playerInstance;
+			foreach (var e in GameGlobal.level_creater.GetEnemyList()) while (e) Hit(hero, e); // wave 100901
+			Assert.True(EnginePlayer.RunUntil(() => Object.FindObjectOfType<AI_Dragon>(), 10)); // wave 100902
+			var ai = Object.FindObjectOfType<AI_Dragon>();
+			Random.InitState(seed);
+			Assert.True(EnginePlayer.RunUntil(() => ai.CurrentSkillId != 0, 10));
+			return ai;
 		}
 
 		// The hero attacks toward the dragon (or away), as the control the player taps does, and the engine reports their contact.
