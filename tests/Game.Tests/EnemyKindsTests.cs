@@ -1,3 +1,4 @@
+using System.Linq;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -78,11 +79,71 @@ namespace Game.Tests
 			Assert.True(EnginePlayer.RunUntil(() => GameUtils.isGameOver, 40));
 		}
 
+		// Chapter 3's boss (3004, BossShockContral) stomps: its animation's Shock_Scane throws the hero up without the
+		// controls and shows the stomp's effect; landed, the hero is stunned for 1 s and then free, and the effect hides after 2 s.
+		[Fact]
+		public void TheThirdChaptersBossStompStunsTheHeroAndThenFreesHim()
+		{
+			var ai = LandedBoss(3, 3004);
+			Assert.True(EnginePlayer.RunUntil(() => ai.IsBossSKill, 12f));
+			var hero = PlayerCreater.playerInstance.GetComponent<PlayerController>();
+			ai.SendMessage("Shock_Scane");
+			var stomp = FightData.BossTxArray[FightData.BossTxArray.Count - 1];
+			Assert.Equal("boss_shock_tx(Clone)", stomp.name);
+			Assert.True(stomp.activeSelf);
+			Assert.False(Field<bool>(hero, "isPlay"));
+			EnginePlayer.Step(2);
+			Assert.True(FightData.PlayerDizzy);
+			EnginePlayer.RunFor(1.1f);
+			Assert.False(FightData.PlayerDizzy);
+			Assert.True(Field<bool>(hero, "isPlay"));
+			EnginePlayer.RunFor(1f);
+			Assert.False(stomp.activeSelf);
+			ai.SendMessage("Skill_Shock_End");
+			Assert.False(ai.IsBossSKill);
+		}
+
+		// Chapter 8's boss (8005, BossFireControl) casts its fireball: its animation's AddTx shows both of the cast's effects,
+		// one ahead of the boss and one behind it, and hides them after 0.5 s.
+		[Fact]
+		public void TheEighthChaptersBossShowsBothFireEffectsForHalfASecond()
+		{
+			var ai = LandedBoss(8, 8005);
+			Assert.True(EnginePlayer.RunUntil(() => ai.IsBossSKill, 12f));
+			ai.SendMessage("AddTx");
+			var fire = FightData.BossTxArray.GetRange(FightData.BossTxArray.Count - 2, 2);
+			Assert.Equal(0f, fire.Sum(t => t.transform.position.x - ai.transform.position.x));
+			Assert.All(fire, t => Assert.True(t.activeSelf && Mathf.Abs(t.transform.position.x - ai.transform.position.x) == 1f));
+			EnginePlayer.RunFor(0.6f);
+			Assert.All(fire, t => Assert.False(t.activeSelf));
+		}
+
 		// Chapter 4 until its boss comes; the boss lands, casts its ice, and the ice hits the hero and then the ground.
 		static AI_Base IceOnTheHero()
 		{
-			MenuBattleTests.UnlockChapters(4);
-			StartBattle(3);
+			var ai = LandedBoss(4, 4004);
+			var hero = PlayerCreater.playerInstance;
+			var ground = GameObject.FindWithTag("ground");
+			Assert.True(EnginePlayer.RunUntil(() => Object.FindObjectOfType<BossIceTrigger>(), 12f));
+			Assert.True(ai.IsBossSKill);
+			var ice = Object.FindObjectOfType<BossIceTrigger>();
+			ice.SendMessage("OnTriggerEnter2D", hero.GetComponent<Collider2D>());
+			ice.SendMessage("OnTriggerEnter2D", ground.AddComponent<BoxCollider2D>());
+			EnginePlayer.Step();
+			return ai;
+		}
+
+		// The chapter until its boss comes, the hero beating the other enemies; the boss lands on the ground.
+		static AI_Base LandedBoss(int chapter, int id)
+		{
+			MenuBattleTests.UnlockChapters(chapter);
+			MainSelectCopy.OldCid = chapter - 1;
+			var tab = FightTab();
+			int scenes = EnginePlayer.Scenes.Count;
+			tab.playBtn.ClickPlay(); // chapters 5 to 8 come in the enemys2 bundle
+			Assert.True(SceneLoaded(scenes, "Battle"));
+			BattleScene();
+			EnginePlayer.RunFor(1f);
 			var hero = PlayerCreater.playerInstance;
 			GameObject boss = null;
 			for (int guard = 0; guard < 20 && !boss; guard++)
@@ -93,16 +154,9 @@ namespace Game.Tests
 				EnginePlayer.RunFor(1f);
 			}
 			var ai = boss.GetComponent<AI_Base>();
-			Assert.Equal(4004, ai.EnemyId());
-			var ground = GameObject.FindWithTag("ground");
+			Assert.Equal(id, ai.EnemyId());
 			boss.transform.position = new Vector3(8f, 2f, 0f);
-			boss.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = ground });
-			Assert.True(EnginePlayer.RunUntil(() => Object.FindObjectOfType<BossIceTrigger>(), 12f));
-			Assert.True(ai.IsBossSKill);
-			var ice = Object.FindObjectOfType<BossIceTrigger>();
-			ice.SendMessage("OnTriggerEnter2D", hero.GetComponent<Collider2D>());
-			ice.SendMessage("OnTriggerEnter2D", ground.AddComponent<BoxCollider2D>());
-			EnginePlayer.Step();
+			boss.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = GameObject.FindWithTag("ground") });
 			return ai;
 		}
 	}
