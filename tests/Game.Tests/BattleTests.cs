@@ -116,6 +116,20 @@ namespace Game.Tests
 			return level;
 		}
 
+		// The player, owning the chapters up to this one, presses the fight tab's play button on it; the Battle scene opens
+		// once the chapter's bundle (enemys2 for chapters 5 to 8) is loaded.
+		internal static void PlayChapter(int chapter)
+		{
+			MenuBattleTests.UnlockChapters(chapter);
+			MainSelectCopy.OldCid = chapter - 1;
+			var tab = FightTab();
+			int scenes = EnginePlayer.Scenes.Count;
+			tab.playBtn.ClickPlay();
+			Assert.True(SceneLoaded(scenes, "Battle"));
+			BattleScene();
+			EnginePlayer.RunFor(1f);
+		}
+
 		// The player picks the chapter on the fight tab and the Battle scene opens (a fight that is not a tutorial).
 		internal static void StartBattle(int chapter, bool tutorial = false)
 		{

@@ -79,14 +79,7 @@ namespace Game.Tests
 		// Chapter 9 from the fight tab to the dragon's first attack, which the seed picks.
 		static AI_Dragon Dragon(int seed)
 		{
-			MenuBattleTests.UnlockChapters(9);
-			MainSelectCopy.OldCid = 8;
-			var tab = FightTab();
-			int scenes = EnginePlayer.Scenes.Count;
-			tab.playBtn.ClickPlay();
-			Assert.True(SceneLoaded(scenes, "Battle"));
-			BattleScene();
-			EnginePlayer.RunFor(1f);
+			PlayChapter(9);
 			Assert.Equal(1009, LevelDataInit.levelID);
 			var hero = PlayerCreater.playerInstance;
 			foreach (var e in GameGlobal.level_creater.GetEnemyList()) while (e) Hit(hero, e); // wave 100901

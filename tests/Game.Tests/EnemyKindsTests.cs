@@ -49,14 +49,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChapterSevensChargerRunsAtTheFortAndBringsItDown()
 		{
-			MenuBattleTests.UnlockChapters(7);
-			MainSelectCopy.OldCid = 6;
-			var tab = FightTab();
-			int scenes = EnginePlayer.Scenes.Count;
-			tab.playBtn.ClickPlay();
-			Assert.True(SceneLoaded(scenes, "Battle"));
-			BattleScene();
-			EnginePlayer.RunFor(1f);
+			PlayChapter(7);
 			var hero = PlayerCreater.playerInstance;
 			AI_Sprint sprint = null;
 			for (int guard = 0; guard < 20 && !sprint; guard++)
@@ -136,14 +129,7 @@ namespace Game.Tests
 		// The chapter until its boss comes, the hero beating the other enemies; the boss lands on the ground.
 		static AI_Base LandedBoss(int chapter, int id)
 		{
-			MenuBattleTests.UnlockChapters(chapter);
-			MainSelectCopy.OldCid = chapter - 1;
-			var tab = FightTab();
-			int scenes = EnginePlayer.Scenes.Count;
-			tab.playBtn.ClickPlay(); // chapters 5 to 8 come in the enemys2 bundle
-			Assert.True(SceneLoaded(scenes, "Battle"));
-			BattleScene();
-			EnginePlayer.RunFor(1f);
+			PlayChapter(chapter);
 			var hero = PlayerCreater.playerInstance;
 			GameObject boss = null;
 			for (int guard = 0; guard < 20 && !boss; guard++)
