@@ -103,7 +103,7 @@ namespace GameServer
 						r["openid"] = LastOpenid;
 						r["lastzone"] = "1";
 						JsonData list = Arr();
-						for (int i = 1; i <= 5; i++) list.Add(Obj("id", i, "name", "zone " + i, "ip", "127.0.0.1", "port", SocketPort, "status", 1));
+						for (int i = 1; i <= 5; i++) list.Add(Obj("id", i, "name", "zone " + i, "ip", "localhost", "port", SocketPort, "status", 1));
 						r["servers"] = list;
 						return r;
 					case "World.enterZone":

@@ -87,7 +87,6 @@ namespace Game.Tests
 				Object.FindObjectOfType<VelvaRaSDK>().SendMessage("LogoutSucceed", "");
 				Assert.True(EnginePlayer.RunUntil(() => EnginePlayer.CurrentScene == "CoverRe", 5));
 				int scenes = EnginePlayer.Scenes.Count;
-				GameVO.WorldIP = "localhost"; // the world server's own address: outside the stand-in it is not the game server's
 				Program.Boot(); // the cover scene again
 				Assert.True(EnginePlayer.RunUntilRealTime(() => EnginePlayer.Scenes.Count > scenes && EnginePlayer.CurrentScene == "Scene_MainCopy", 60));
 				Assert.Single(Object.FindObjectsOfType<TimerGlobal>());
