@@ -5,6 +5,7 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
@@ -156,11 +157,6 @@ namespace Game.Tests
 			for (int i = 0; i < fields.Length; i += 2)
 				typeof(T).GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, fields[i + 1]);
 			return target;
-		}
-
-		protected static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 		}
 
 		// How many requests of this API the server stand-in has answered so far.
