@@ -84,8 +84,8 @@ public class AI_Base : MonoBehaviour {
         _player = FightData.GetPlayer();
         _playerBody = _player.GetComponent<Rigidbody2D>();
         _enemyController = gameObject.GetComponent<EnemyController>();
-        // The sign of scale is dropped later, because facing is rebuilt from plus or minus scale.
-        scale = _transform.localScale.x;
+        // The sign of scale is dropped here, because facing is rebuilt from plus or minus scale.
+        scale = Mathf.Abs(_transform.localScale.x);
         _rigidbody.gravityScale = 5;
         Init();
         COPY_ID = FightData.COPY_ID;
@@ -1115,9 +1115,13 @@ public class AI_Base : MonoBehaviour {
     {
 
     }
+    private void OnCollisionExit2D(Collision2D collision)
+    {
+        OnCollisionExte2D(collision);
+    }
     /// <summary>
-    /// Unity will not call this name as a collision callback, so IsWall is only cleared by code
-    /// that calls it directly.
+    /// Unity will not call this name as a collision callback, so OnCollisionExit2D forwards to it
+    /// to clear IsWall.
     /// </summary>
     public virtual void OnCollisionExte2D(Collision2D collision)
     {
