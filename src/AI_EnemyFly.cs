@@ -494,15 +494,15 @@ public class AI_EnemyFly : AI_Base
 
 	public override void Hurt_Role ()
 	{
-		if (!IsInvoking ("HurtRepel")) {			
+		if (!IsInvoking ("HurtRepel") && !IsHurt) {			
 			
 			if (_player.transform.localScale.x > 0) {
 				if (_playerBody.velocity.x < 0) {					
 					IsHurt = true;							
 					_rigidbody.velocity = Vector2.zero;
 					Repel = Mathf.Abs (Repel);
-					// Flyers use a coroutine instead of HurtRepel, which is empty here; the
-					// IsInvoking guard therefore never blocks.
+					// Flyers use a coroutine instead of HurtRepel, which is empty here; IsHurt
+					// stays set until the coroutine ends, so only one runs at a time.
 					StartCoroutine ("Fly_Hurt_Repel");
 					
 				}
