@@ -46,7 +46,7 @@ public class AI_FlyControl : MonoBehaviour
         {
             if (FlyEnemyArray.Count >= 1)
             {
-                int h = Random.Range(0, FlyEnemyArray.Count - 1);
+                int h = Random.Range(0, FlyEnemyArray.Count);
                 // Destroyed enemies compare equal to null in Unity, so a dead pick is skipped and
                 // stays in the list until the next clear.
                 if (FlyEnemyArray[h])
