@@ -136,7 +136,7 @@ using System.Collections.Generic;
             if (isInDownloadUpdate)
             {
                 isInDownloadUpdate = false;
-                foreach (var item in requestDict)
+                foreach (var item in new List<KeyValuePair<string, string[]>>(requestDict))
                 {
                     LoadAssets(item.Value, true, true, item.Key);
                 }
@@ -248,7 +248,7 @@ using System.Collections.Generic;
 			AssetBundleLoadAssetOperation assetOp = AssetBundleManager.LoadAssetAsync("assetbundleinfo","assetbundleinfo",typeof(TextAsset));
             m_State = AssetBundleUpdateState.LoadAssetBundleInfo;
 			yield return StartCoroutine(assetOp);
-			if(!string.IsNullOrEmpty(op.DownloadingError)){
+			if(assetOp.GetAsset<TextAsset>() == null){
 				Error = string.Format("Error On State {0}",m_State);
 				yield break;
 			}
@@ -638,7 +638,7 @@ using System.Collections.Generic;
                                 }
                                 else
                                 {
-                                    OnNetRequestDownloadwork[key](this);
+                                    yield return StartCoroutine(OnNetRequestDownloadwork[key](this));
                                 }
                             }
 
@@ -686,7 +686,7 @@ using System.Collections.Generic;
                         {
                             newNetDownloadRequest.Remove(key);
                             if (OnNetCompletedDownload.ContainsKey(key))
-                                request = OnNetCompletedDownload[key](this, request, networkDownload);
+                                requestDict[key] = request = OnNetCompletedDownload[key](this, request, networkDownload);
                         }
                     }else{
                         if (OnNetCompletedDownload.ContainsKey(key))
@@ -756,7 +756,7 @@ using System.Collections.Generic;
                 hasInDownloadUpdateBreake = true;
 				while(isInDownloadUpdate)
 				{
-					OnDownloadUpdate(this, request,key);
+					if (OnDownloadUpdate != null) OnDownloadUpdate(this, request,key);
 					yield return null;
 					
 				}
@@ -782,6 +782,7 @@ using System.Collections.Generic;
 
                         cacheTotalDownloadSize = 0;
                         cacheCurrentDownloadSize = 0;
+                        _request = new string[RequestDownloadAssetSizeDict.Count];
                         RequestDownloadAssetSizeDict.Keys.CopyTo(_request, 0);
                         _hasWWWDownloading = false;
                         Dictionary<string, AssetBundleDownloadOperation> downloadOpsDict = new Dictionary<string, AssetBundleDownloadOperation>();
@@ -844,7 +845,7 @@ using System.Collections.Generic;
                         }
 
                         yield return null;
-                        if (_hasWWWDownloading && _hasWWWError)
+                        if (_hasWWWError)
                         {
                             Error = string.Format("Error On State {0}", m_State);
                             isInDownloadUpdate = false;
