@@ -132,7 +132,8 @@ public class BossDeathControl : BaseSkill_Boss {
 				if (player) {
 						player.GetComponent<Rigidbody2D> ().constraints = RigidbodyConstraints2D.FreezeRotation;
 						player.transform.rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
-						// Ph is never assigned here, so the player lands at y 0.
+						// The player keeps their current height.
+						Ph = player.transform.position.y;
 						player.transform.position = new Vector3 (this.gameObject.transform.position.x, Ph, 0f);
 				}
 				if (_Tx) {
