@@ -32,6 +32,7 @@ public class BossSkillControl : MonoBehaviour
 		FightData.GetPlayer ().GetComponent<Rigidbody2D> ().constraints = RigidbodyConstraints2D.FreezeRotation;
         // Breaking out of ice leaves the player dizzy; Dizzy_End clears the flag.
         FightData.PlayerDizzy = true;
+        InDizzy_End ();
 
 	}
 	public IEnumerator Shock_Dizzy_End()
