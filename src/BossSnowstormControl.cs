@@ -86,6 +86,8 @@ public class BossSnowstormControl : BaseSkill_Boss {
 				// to set its push direction.
 				if (this.gameObject.transform.position.x < 0f)
 						Skill.transform.rotation = new Quaternion (0f, 1f, 0f, 0f);
+				else
+						Skill.transform.rotation = Quaternion.identity;
 				// A new trigger is added on each use, so its timer and push direction start fresh.
 				Skill.AddComponent<BossSnowstormTrigger> ().sonowstormControl = this;
 				StopCoroutine ("AddSnowstorm");
