@@ -336,11 +336,13 @@ public class BtnHeroTowerLv : MonoBehaviour {
 		{
 			JsonData jd = p["user_pet"];
 			int _lv = (int)jd["lv"];
-			// Reaching level 3 ends the level-up tutorial; finger is used here without a null
-			// check.
+			// Reaching level 3 ends the level-up tutorial; finger is hidden only when present.
 			if (_lv == 3)
 			{
-				finger.SetActive(false);
+				if (finger != null)
+				{
+					finger.SetActive(false);
+				}
 				TeachManager.finshMission(TeachManager.BtnHeroLvUp);
 			}
 
