@@ -14,7 +14,7 @@ public class CRAlpha : MonoBehaviour {
 	void Update () {
 		// The tween value is recomputed every frame and removes the CanvasRenderer once alpha
 		// reaches 0.
-		cr.SetAlpha (iTween.FloatUpdate (1, 0, 2));
+		cr.SetAlpha (iTween.FloatUpdate (cr.GetAlpha (), 0, 2));
 		if (cr.GetAlpha() <= 0 ) {
 			Destroy (cr);
 		}
