@@ -116,8 +116,8 @@ public class CellEquipSuit : MonoBehaviour
 
             for (int j = 0; j < list.Count; j++)
             {
-                // One increment per owned copy, so duplicates of one piece can push iHasCount to 3
-                // without the set being complete.
+                // One increment per piece: the loop stops at the first owned copy, so duplicates
+                // of one piece are counted once.
                 if (list[j].e_id == baseEquip.id)
                 {
                     iHasCount++;
@@ -136,6 +136,7 @@ public class CellEquipSuit : MonoBehaviour
                     {
                         isHasYF = true;
                     }
+                    break;
                 }
             }
             if (baseEquip.type == Base_equip.TYPE_SHIELD)
