@@ -29,7 +29,9 @@ public class CoinCreater : MonoBehaviour, IPlayController
     void Start()
     {
         curTime = 0;
-        GameGlobal.om_cc_manager.AddObject(gameObject);
+        // A chest's stacks share one object, which is registered once.
+        if (!GameGlobal.om_cc_manager.GetObjects().ContainsKey(gameObject.GetInstanceID()))
+            GameGlobal.om_cc_manager.AddObject(gameObject);
     }
 
     public void Run()
@@ -114,6 +116,12 @@ public class CoinCreater : MonoBehaviour, IPlayController
 
     void Delete2()
     {
+        // A chest's stacks share one object, which goes only once every stack has spawned.
+        foreach (CoinCreater cc in GetComponents<CoinCreater>())
+        {
+            if (cc.num > 0)
+                return;
+        }
         Destroy(gameObject, 1);
     }
 

@@ -33,7 +33,8 @@ namespace Game.Tests
 				var enemy = GameGlobal.level_creater.GetEnemyList()[0].GetComponent<EnemyController>();
 				float hp = enemy.currentHP;
 				// It holds the chest its wave's data can roll (base_wave 100102: Hallows_1); killed, it drops it.
-				enemy.rt_chests = new List<RT_Chest> { new RT_Chest("2") { items = new List<RT_Item> { new RT_Item("Hallows", 1) } } };
+				// A stack of gold beside it spawns for longer than the relic's.
+				enemy.rt_chests = new List<RT_Chest> { new RT_Chest("2") { items = new List<RT_Item> { new RT_Item("Hallows", 1), new RT_Item("gold", 80) } } };
 				blast.SendMessage("OnTriggerEnter2D", enemy.GetComponent<Collider2D>());
 				Assert.Equal(System.Math.Max(0, hp - blast.damage), enemy.currentHP);
 
@@ -49,6 +50,8 @@ namespace Game.Tests
 				var thrown = Object.FindObjectsOfType<CoinMove>().Single(c => c.type == ItemType.Treasure);
 				thrown.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = hero });
 				Assert.Empty(GameGlobal.relicsList);
+				EnginePlayer.RunFor(2.5f);
+				Assert.Null(Object.FindObjectOfType<ChestScript>()); // gone once every stack has spawned
 				FightToTheWin();
 				EnginePlayer.RunFor(5f); // the relic's flight to the fight's bar
 				int relic = Assert.Single(GameGlobal.relicsList);
