@@ -94,6 +94,9 @@ public static class CreateEnemyData
         if (GameUtils.Rate(Convert.ToInt32(list[2])) && (enemyData.case_items == null))
             enemyData.case_items = new Dictionary<string, List<CaseItemRuntimeData>>();
 
+        if (enemyData.case_items == null)
+            return;
+
         // list2[0] is the dictionary key; the entries after the colon are separated by '/'.
         string[] list2 = list[0].Split(':');
 
