@@ -135,7 +135,7 @@ public class DragonHitTrigger : MonoBehaviour
                     }
                     break;
                 case 4:
-                    if (!IsDie)
+                    if (IsHit && !IsDie)
                     {
                         GameUtils.GetPlayer().Die();
                         addDieTx();
