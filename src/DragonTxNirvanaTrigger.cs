@@ -31,7 +31,7 @@ public class DragonTxNirvanaTrigger : MonoBehaviour
     {
         Vector3 _playerPostion = FightData.GetPlayer().transform.position;
         GameObject _go = (GameObject)Instantiate(DieTx, new Vector3(_playerPostion.x + 0.7f, _playerPostion.y + 2.3f, 0), Quaternion.identity);
-        StartCoroutine("DeletTx", _go);
+        Destroy(_go, 2.0f);
     }
 
     IEnumerator DeletTx(GameObject _tx)
