@@ -38,6 +38,9 @@ public class EnemyObject : MonoBehaviour {
 	void FixedUpdate() {
 		Vector3 pos = transf.position;
 		speed += gravity;
+		if(speed.y < 0) {
+			isGroundHit = false;
+		}
 		pos += speed;
 		transf.position = pos;
 	}
@@ -56,7 +59,7 @@ public class EnemyObject : MonoBehaviour {
 			}
 		}else if (collider.tag == "ground") {
 			// Ground contact snaps to the ground line only while no hit has been recorded;
-			// isGroundHit is only ever set to true in this class.
+			// isGroundHit is cleared once the enemy starts falling.
 			if(!isGroundHit) {
 				StopGroundLine();
 			}
@@ -69,15 +72,15 @@ public class EnemyObject : MonoBehaviour {
 		if( gameobj.transform.position.x - transf.position.x > 0 ) {
 			Debuger.Log("Right Hit");
 			isGroundHit = true;
-			speed = new Vector3(0.2f, 0, 0);
-			gravity.y = - 0.0f;
+			this.speed = new Vector3(-0.1f, 0.1f, 0);
+			gravity.y = -0.01f;
 			isGround = false;
 		}
 		// 目标在左侧  被向右击飞
 		else {
 			Debuger.Log("Left hit");
 			isGroundHit = true;
-			speed = new Vector3(0.1f, 0.1f, 0);
+			this.speed = new Vector3(0.1f, 0.1f, 0);
 			gravity.y = -0.01f;
 			isGround = false;
 
