@@ -190,6 +190,7 @@ public class EquipBox : MonoBehaviour
             equip1.GetComponent<Button>().onClick.AddListener(()=> { onClickIco(equ1); });
             load.loadTexture(Func.getResourcesImage("icon/equip/" + equ1.BaseEquip.urlPic));
             load1.loadTexture(Func.getResourcesImage("icon/equip/quality"+ equ1.BaseEquip.quality));
+            load1.gameObject.SetActive(true);
             isE1 = true;
         }
         if (equ2 != null)
@@ -199,6 +200,7 @@ public class EquipBox : MonoBehaviour
             comp2.setNum(equ2.BaseEquip.quality, equ2.BaseEquip.star*2, 5);
             load2.loadTexture(Func.getResourcesImage("icon/equip/" + equ2.BaseEquip.urlPic));
             load3.loadTexture(Func.getResourcesImage("icon/equip/quality" + equ2.BaseEquip.quality));
+            load3.gameObject.SetActive(true);
             isE2 = true;
         }
         if (equ3 != null)
@@ -208,6 +210,7 @@ public class EquipBox : MonoBehaviour
             comp3.setNum(equ3.BaseEquip.quality, equ3.BaseEquip.star*2, 5);
             load4.loadTexture(Func.getResourcesImage("icon/equip/" + equ3.BaseEquip.urlPic));
             load5.loadTexture(Func.getResourcesImage("icon/equip/quality" + equ3.BaseEquip.quality));
+            load5.gameObject.SetActive(true);
             isE3 = true;
         }
         // Empty slots get a base icon, zero stars and a click that opens the bag filtered by slot
@@ -218,7 +221,7 @@ public class EquipBox : MonoBehaviour
             equip1.GetComponent<Button>().onClick.AddListener(() => { onClickIco(null,1); });
             comp1.setNum(1, 0, 5);
             load.loadTexture(Func.getResourcesImage("icon/equip/base1"));
-            // The quality frame is hidden for an empty slot but never turned back on when
+            // The quality frame is hidden for an empty slot and turned back on when
             // equipment is filled later.
             load1.gameObject.SetActive(false);
         }
