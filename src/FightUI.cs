@@ -834,8 +834,8 @@ public class FightUI : MonoBehaviour
         // ------- 其他加成
         if (_Id == 8)
         {
-            // A drop-rate bonus of pro percent shrinks the orb delay: 25% gives 1/1.25 = 0.8.
-            buff8_Pro = 1 / (1 + pro / 100);
+            // A drop-rate bonus of pro percent shrinks the orb delay: 25% gives 0.5/1.25 = 0.4.
+            buff8_Pro = 0.5f / (1 + pro / 100);
             FightData.IsEndLessbuff8 = true;
         }
         else
