@@ -71,7 +71,7 @@ public class ForumIco : MonoBehaviour
 
     IEnumerator GetLocalImage()
     {
-        WWW www = new WWW(urlLocal);
+        WWW www = new WWW("file://" + urlLocal);
         yield return www;
         if (www.error != null)
         {
