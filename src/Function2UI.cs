@@ -244,9 +244,8 @@ public class Function2UI
     /// <param name="parent">父对象</param>
     /// <param name="pathUrl">Path URL.</param>
     public GameObject setImage(string pathUrl, GameObject parent = null) {
-        // Resources.Load returns the prefab asset itself, not a copy, so the sprite and parent
-        // changes below act on the asset.
-        GameObject g=Resources.Load<GameObject>("common/Image");
+        // The prefab is instantiated, so the sprite and parent changes below act on the new copy.
+        GameObject g=GameObject.Instantiate(Resources.Load<GameObject>("common/Image"));
 
         Sprite s = Resources.Load<Sprite>(pathUrl);
 
@@ -466,7 +465,7 @@ public class Function2UI
         // Throws KeyNotFoundException if "type" is there but "id" is not; SpliteStr always adds
         // both.
         if ( dicTemp.ContainsKey("type") && int.TryParse(dicTemp["id"].ToString(), out id)) {
-            styleCell sc = getStyleCell(dicTemp["type"].ToString(), id);
+            styleCell sc = getStyleCell(awardString);
             if (sc != null) {
                 // Quality comes from the data row, so the frame sprite is chosen by item tier.
                 setImage(sc.urlPic, image, nativeSize, quality, sc.quality.ToString());
