@@ -17,7 +17,7 @@ public class GainSkill : MonoBehaviour
     };
     float loopTime = 10f;
     /// <summary>
-    /// openSkill is never cleared, so each call to Again appends the unlocked skills again; only
+    /// openSkill is cleared and refilled with the unlocked skills on each call to Again; only
     /// its Count is used.
     /// </summary>
     System.Collections.ArrayList openSkill = new ArrayList();
@@ -34,6 +34,7 @@ public class GainSkill : MonoBehaviour
 
     void OpenLevel()
     {
+        openSkill.Clear();
         for (int i = 0; i < openLevel.Length; i++)
         {
             if (openLevel[i] <= level)
