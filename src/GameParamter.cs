@@ -53,11 +53,11 @@ public class GameParamter
 
     /// <summary>
     /// Picks an X by the last digit of the id, for example 1023 gives 3, minus 1 gives index 2,
-    /// which is -103.73. A last digit of 0 gives -1 and modulo in C# stays negative, so the index
-    /// is out of range.
+    /// which is -103.73. A last digit of 0 gives -1 and modulo in C# stays negative, so the length
+    /// is added before the last modulo, which wraps it to the final entry.
     /// </summary>
     public static float ItemPosX(int itemid)
     {
-      return posx_list[((itemid % 10) - 1) % posx_list.Length];
+      return posx_list[(((itemid % 10) - 1) % posx_list.Length + posx_list.Length) % posx_list.Length];
     }
 }
