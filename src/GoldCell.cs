@@ -38,9 +38,9 @@ public class GoldCell : MonoBehaviour {
         this.timeCD.text = string.Empty;
         this.titleName.text = this.baseCostGet.name;
 		// get holds one gold amount per copy, comma separated, indexed by copy count minus one;
-		// with 3 copies "100,200,300" shows 300. No copies gives index -1.
+		// with 3 copies "100,200,300" shows 300. No copies shows the first amount, more copies than amounts the last.
 		string[] arr = this.baseCostGet.get.Split (',');
-		int curNum = DataPort.copy.GetCopyAll().Count - 1;
+		int curNum = Mathf.Clamp(DataPort.copy.GetCopyAll().Count - 1, 0, arr.Length - 1);
 
 		if (this.baseCostGet.isVideo == 1)
 		{
