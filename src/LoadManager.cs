@@ -108,7 +108,7 @@ public partial class LoadManager : MonoBehaviour
     {
         // Any later LoadManager destroys its own GameObject, so only the first survives across
         // scene loads.
-        if (instance)
+        if (instance && instance != this)
         {
             GameObject.Destroy(gameObject);
             return;
@@ -765,9 +765,9 @@ public partial class LoadManager : MonoBehaviour
         {
             return null;
         }
-        // Only the first request for a path starts Resources.LoadAsync. Later requests for the
-        // same path share that ResourceRequest and are appended to the same list, so each gets its
-        // own callback.
+        // Only the first request for a path and type starts Resources.LoadAsync. Later requests for
+        // the same path and type share that ResourceRequest and are appended to the same list, so
+        // each gets its own callback.
         if (!LoadResourcesRequestDict.ContainsKey(_path))
         {
             LoadResourcesRequestDict[_path] = new List<MResourceRequest>();
@@ -801,9 +801,10 @@ public partial class LoadManager : MonoBehaviour
             mr.group = _multiTag;
             mr.key = _key;
             mr.doFinsh = false;
-            // Index 0 always holds the request that started the load, because the list is created
-            // together with its first entry.
-            mr.request = LoadResourcesRequestDict[_path][0].request;
+            // A request already started for this path with the same type is shared. Another type
+            // starts its own load.
+            int sameTypeIndex = LoadResourcesRequestDict[_path].FindIndex(x => x.type == typeof(T));
+            mr.request = sameTypeIndex >= 0 ? LoadResourcesRequestDict[_path][sameTypeIndex].request : Resources.LoadAsync<T>(_path);
             mr.type = typeof(T);
             LoadResourcesRequestDict[_path].Add(mr);
             return mr.request;
@@ -975,7 +976,7 @@ public partial class LoadManager : MonoBehaviour
                 {
                     // A path holding a single object loses its whole entry. With several objects,
                     // the array is rebuilt without the removed one.
-                    if (tempArrayObj[0] == removeSuccessList[0])
+                    if (Array.IndexOf(tempArrayObj, removeSuccessList[0]) >= 0)
                     {
                         if (tempArrayObj.Length <= 1)
                         {
@@ -983,21 +984,19 @@ public partial class LoadManager : MonoBehaviour
                         }
                         else
                         {
-                            for (tempI = 1; tempI < tempArrayObj.Length; tempI++)
+                            for (tempI = 0; tempI < tempArrayObj.Length; tempI++)
                             {
                                 if (object.Equals(tempArrayObj[tempI], removeSuccessList[0]))
                                 {
                                     tempIndex = 0;
-                                    tempArrayObj2 = new UnityEngine.Object[tempI - 1];
-                                    tempArrayObj2[0] = tempArrayObj[0];
-                                    tempIndex++;
-                                    for (tempI = 1; tempI < tempArrayObj.Length; tempI++)
+                                    tempArrayObj2 = new UnityEngine.Object[tempArrayObj.Length - 1];
+                                    for (tempI = 0; tempI < tempArrayObj.Length; tempI++)
                                     {
                                         if (!object.Equals(removeSuccessList[0], tempArrayObj[tempI]))
                                         {
                                             tempArrayObj2[tempIndex] = tempArrayObj[tempI];
+                                            tempIndex++;
                                         }
-                                        tempIndex++;
                                     }
                                     successResourcesRequestDict[tempStr] = tempArrayObj2;
                                     tempArrayObj2 = null;
@@ -1353,6 +1352,7 @@ public partial class LoadManager : MonoBehaviour
                         else
                         {
                             multi.reflection++;
+                            tempMulti[tempMultiTag] = multi;
                         }
                     }
                 }
@@ -1377,27 +1377,32 @@ public partial class LoadManager : MonoBehaviour
                             // Drop the pending-load count for this path and type, so the object
                             // becomes eligible for unloading once it is cached.
                             RemoveLoadReflection(mr.path, mr.type);
-                            if (null != mr.action)
+                            if (null != mr.action || mr.group != string.Empty)
                             {
                                 if (mr.group != string.Empty)
                                 {
                                     if (tempMulti.TryGetValue(mr.group, out multi))
                                     {
                                         multi.reflection--;
+                                        tempMulti[mr.group] = multi;
                                         // The group tag is cleared and the action nulled before
                                         // and after invoking, so that this request is not counted
                                         // toward its group or called back a second time.
+                                        tempMultiTag = mr.group;
                                         mr.group = string.Empty;
-                                        mr.action(mr.request.asset);
+                                        if (null != mr.action)
+                                        {
+                                            mr.action(mr.request.asset);
+                                        }
                                         mr.action = null;
                                         if (multi.reflection <= 0)
                                         {
                                             Action tempAction = null;
-                                            if(groupCompletedAction.TryGetValue(mr.group, out tempAction))
+                                            if(groupCompletedAction.TryGetValue(tempMultiTag, out tempAction))
                                             {
                                                 tempAction();
-                                                groupCompletedAction[mr.group] = null;
-                                                groupCompletedAction.Remove(mr.group);
+                                                groupCompletedAction[tempMultiTag] = null;
+                                                groupCompletedAction.Remove(tempMultiTag);
                                                 tempAction = null;
                                             }
                                         }
@@ -1460,11 +1465,12 @@ public partial class LoadManager : MonoBehaviour
                 loadLevelAsyncOperation.Clear();
                 if (null != loadLevelAction)
                 {
-                    loadLevelAction();
+                    Action doneLevelAction = loadLevelAction;
+                    loadLevelAction = null;
+                    doneLevelAction();
                     // Only one completion action is held. A later LoadLevel call before this one
                     // finishes replaces it, and the single action then runs once all pending
                     // operations are done.
-                    loadLevelAction = null;
                 }
             }
         }
@@ -1713,8 +1719,8 @@ public partial class LoadManager : MonoBehaviour
         {
             var lao = tempAOpLM;
             // When the bundle is already done, the callback runs synchronously before this method
-            // returns. Otherwise it is stored on the operation and replaces any earlier
-            // onCompleted set there.
+            // returns. Otherwise it is added to the operation's onCompleted alongside any earlier
+            // callback set there.
             if (tempAOpLM.IsDone())
             {
                 TryAddBundleGroup(tempAOpLM,group);
@@ -1725,7 +1731,7 @@ public partial class LoadManager : MonoBehaviour
             }
             else
             {
-                lao.onCompleted = (_op) => {
+                lao.onCompleted += (_op) => {
                     onCompleted( _op.GetAsset(asset));
                 };
                 tempAOpLM = null;
@@ -1737,7 +1743,7 @@ public partial class LoadManager : MonoBehaviour
             // An unregistered bundle is loaded on demand here. The callback is attached before
             // Update is pumped, so a bundle that completes immediately still reports back.
             AssetBundleLoadAssetOperationLoadManager tempAOpLMAll = LoadAssetBundleAsync(assetBundle);
-            tempAOpLMAll.onCompleted = (_op) => {
+            tempAOpLMAll.onCompleted += (_op) => {
                 onCompleted( _op.GetAsset(asset));
             };
             TryAddBundleGroup(tempAOpLMAll, group);
@@ -1771,7 +1777,7 @@ public partial class LoadManager : MonoBehaviour
             }
             else
             {
-                lao.onCompleted = (_op) => {
+                lao.onCompleted += (_op) => {
                     onCompleted( _op.GetAllAssets());
                 };
                 tempAOpLM = null;
@@ -1781,7 +1787,7 @@ public partial class LoadManager : MonoBehaviour
         else
         {
             AssetBundleLoadAssetOperationLoadManager tempAOpLMAll = LoadAssetBundleAsync(assetBundle);
-            tempAOpLMAll.onCompleted = (_op) => {
+            tempAOpLMAll.onCompleted += (_op) => {
                 onCompleted( _op.GetAllAssets());
             };
             TryAddBundleGroup(tempAOpLMAll, group);
@@ -2245,11 +2251,10 @@ public partial class LoadManager : MonoBehaviour
     {
         AssetBundleLoadAssetOperationLoadManager operation = null;
         //判断缓存列表中是否有该对象，如果没有加入新建一个对象
+        assetBundleName = AssetBundleManager.RemapVariantName(assetBundleName);
         if (!AssetOperationLoad.TryGetValue(assetBundleName, out operation))
         {
-            // The lookup above uses the name as passed in, while the entry is stored under the
-            // remapped variant name.
-            assetBundleName = AssetBundleManager.RemapVariantName(assetBundleName);
+            // The lookup above and the stored entry both use the remapped variant name.
             AssetBundleManager.LoadAssetBundle(assetBundleName);
             operation = new AssetBundleLoadAssetOperationLoadManager(assetBundleName);
             // Registering with InProgressOperations lets AssetBundleManager drive this operation's
