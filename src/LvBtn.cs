@@ -74,7 +74,7 @@ public class LvBtn : MonoBehaviour
 
     /// <summary>
     /// Uses integer division before rounding, so 1500 shows "1.00K". The "M" range divides by
-    /// 10000, so 250000 shows "25.00M". Values of 1000000 or more return an empty string.
+    /// 1000000, so 250000 shows "0.25M". Values of 1000000 or more return an empty string.
     /// </summary>
     private string addNum2()
     {
@@ -91,7 +91,7 @@ public class LvBtn : MonoBehaviour
         }
         else if (addNum >= 10000 && addNum < 1000000)
         {
-            pre = Mathf.Round(addNum / 10000);
+            pre = addNum / 1000000f;
             teplistStr = pre.ToString("0.00") + "M";
         }
         return teplistStr;
@@ -114,7 +114,7 @@ public class LvBtn : MonoBehaviour
         }
         else if (needMoney >= 10000 && needMoney < 1000000)
         {
-            pre = Mathf.Round(needMoney / 10000);
+            pre = needMoney / 1000000f;
             teplistStr = pre.ToString("0.00") + "M";
         }
 
