@@ -9,6 +9,7 @@ public class Main : MonoBehaviour {
 	public GameObject uiCamera;
 
 	private GameObject _player;
+	private GameObject _mainCamera;
 
 	// Use this for initialization
 	void Start () {
@@ -16,11 +17,11 @@ public class Main : MonoBehaviour {
 			_player = Instantiate(player);
 
 		if(mainCamera!=null)
-			Instantiate(mainCamera);
+			_mainCamera = Instantiate(mainCamera);
 
-		// Uses the mainCamera field, not the instantiated copy, and needs both player and
+		// Uses the instantiated camera, and needs both player and
 		// mainCamera set or this throws.
-		mainCamera.GetComponent<GameMainControl> ().role = _player;
+		_mainCamera.GetComponent<GameMainControl> ().role = _player;
 		Debuger.Log ("Add Main camera player : "+_player.name);
 	}
 }
