@@ -1,6 +1,7 @@
 using UnityEngine;
 using LitJson;
 using System;
+using System.Globalization;
 
 public class MapAPI {
 	/// <summary>
@@ -32,9 +33,9 @@ public class MapAPI {
 		msg.Clear ();
 		msg ["tosig"] = "node_enter";
 		// Vectors are built as JSON array text, then parsed, giving "p" as a three-number array.
-		msg ["p"] = JsonMapper.ToObject("[" + userdata.position.x + "," + userdata.position.y + "," + userdata.position.z + "]");
-		msg ["r"] = JsonMapper.ToObject("[" + userdata.rotation.x + "," +userdata.rotation.y + "," + userdata.rotation.z + "]");
-		msg ["v"] = JsonMapper.ToObject("[" + userdata.velocity.x + "," + userdata.velocity.y + "," + userdata.velocity.z + "]");
+		msg ["p"] = JsonMapper.ToObject("[" + userdata.position.x.ToString(CultureInfo.InvariantCulture) + "," + userdata.position.y.ToString(CultureInfo.InvariantCulture) + "," + userdata.position.z.ToString(CultureInfo.InvariantCulture) + "]");
+		msg ["r"] = JsonMapper.ToObject("[" + userdata.rotation.x.ToString(CultureInfo.InvariantCulture) + "," +userdata.rotation.y.ToString(CultureInfo.InvariantCulture) + "," + userdata.rotation.z.ToString(CultureInfo.InvariantCulture) + "]");
+		msg ["v"] = JsonMapper.ToObject("[" + userdata.velocity.x.ToString(CultureInfo.InvariantCulture) + "," + userdata.velocity.y.ToString(CultureInfo.InvariantCulture) + "," + userdata.velocity.z.ToString(CultureInfo.InvariantCulture) + "]");
 		msg ["s"] = userdata.state;
 		SocketController.api ("MapAPI.EnterNode", msg, MapAPIDispatcher.RetEnterNode, true);
 		// Status switches to town as soon as the request is sent, before the server's reply
