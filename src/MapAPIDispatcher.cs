@@ -37,6 +37,12 @@ public class MapAPIDispatcher
         return ret;
     }
 
+    static float ToFloat(JsonData d) {
+        if(d.IsInt) return (int)d;
+        if(d.IsLong) return (long)d;
+        return (float)(double)d;
+    }
+
     /// <summary>
     /// Only the fields present in the message are written; absent ones keep the values of the
     /// previous message in the shared UserVo.
@@ -47,27 +53,26 @@ public class MapAPIDispatcher
         
         d = GetValue(jdata, "p");
         if(d != null) {
-            // Coordinates must arrive as JSON doubles, since integer values would fail the double
-            // cast.
-            lpos[0] = (float)(double)d[0];
-            lpos[1] = (float)(double)d[1];
-            lpos[2] = (float)(double)d[2];
+            // Coordinates may arrive as JSON doubles or integers.
+            lpos[0] = ToFloat(d[0]);
+            lpos[1] = ToFloat(d[1]);
+            lpos[2] = ToFloat(d[2]);
             userData.SetPosition(new Vector3(lpos[0], lpos[1], lpos[2]));
         }
         
         d = GetValue(jdata, "v");
         if(d != null) {
-            lpos[0] = (float)(double)d[0];
-            lpos[1] = (float)(double)d[1];
-            lpos[2] = (float)(double)d[2];
+            lpos[0] = ToFloat(d[0]);
+            lpos[1] = ToFloat(d[1]);
+            lpos[2] = ToFloat(d[2]);
             userData.SetVelocity(new Vector3(lpos[0], lpos[1], lpos[2]));
         }
 
         d = GetValue(jdata, "r");
         if(d != null) {
-            lpos[0] = (float)(double)d[0];
-            lpos[1] = (float)(double)d[1];
-            lpos[2] = (float)(double)d[2];
+            lpos[0] = ToFloat(d[0]);
+            lpos[1] = ToFloat(d[1]);
+            lpos[2] = ToFloat(d[2]);
             userData.SetRotation(new Vector3(lpos[0], lpos[1], lpos[2]));
         }
 
