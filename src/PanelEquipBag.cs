@@ -337,9 +337,8 @@ public class PanelEquipBag : MonoBehaviour
     {
         if (single)
         {
-            // This destroys only the component, not its GameObject, so the old panel stays in the
-            // scene.
-            Destroy(single);
+            // This destroys the old panel's GameObject together with the component.
+            Destroy(single.gameObject);
             single = null;
         }
 
