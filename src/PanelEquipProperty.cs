@@ -78,8 +78,8 @@ public class PanelEquipProperty : MonoBehaviour
     {
         if (single)
         {
-            // As in PanelEquipBag, only the component is destroyed, and its GameObject stays.
-            Destroy(single);
+            // The old panel's GameObject is destroyed along with its component.
+            Destroy(single.gameObject);
             single = null;
         }
 
