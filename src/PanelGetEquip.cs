@@ -183,11 +183,12 @@ public class PanelGetEquip : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A null reply returns early and leaves close hidden, so the panel stays open with no way out.
+	/// A null reply returns early and shows close again, so the panel can still be dismissed.
 	/// </summary>
 	private void cbOpen (JsonData p)
 	{
 		if (p == null) {
+			buyComp.gameObject.transform.FindChild ("btnClose").gameObject.SetActive (true);
 			return;
 		}
 		if (SoundManage.single) {
