@@ -230,9 +230,9 @@ public class PanelRelicBag : MonoBehaviour
             _vo = Singleton.Instance.DBH.SelectFirstDB<Base_relics>("base_relics", "id = " + GameGlobal.relicsList[i]);
             reliceIamge[_vo.relicsId].GetComponent<ICO_LOAD>().setColor(new Color(1, 1, 1));
             // Only relics not owned before count, and strR keeps a repeated id from being counted
-            // twice. The check is a substring match on the comma list, so id 1 is skipped once
-            // "12" is in it.
-            if (int.Parse(userReilcs.relics[_vo.relicsId]) == 0 && !strR.Contains(GameGlobal.relicsList[i] + ""))
+            // twice. The check matches whole entries of the comma list, so id 1 is not confused
+            // with "12".
+            if (int.Parse(userReilcs.relics[_vo.relicsId]) == 0 && !("," + strR + ",").Contains("," + GameGlobal.relicsList[i] + ","))
             {
                 if (strR == "")
                 {
