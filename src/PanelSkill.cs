@@ -57,8 +57,19 @@ public class PanelSkill : MonoBehaviour
             "to", 1,
             "time", 0.3,
             "onupdate", "OnUpdateTween",
-            "onupdatetarget", this.gameObject
+            "onupdatetarget", this.gameObject,
+            "oncomplete", "OnCompleteTween",
+            "oncompletetarget", this.gameObject
         ));
+    }
+
+    private void OnCompleteTween()
+    {
+        // An eased fade can stop just short of 1, so the end is applied here when it was not reached.
+        if (gameObject.GetComponent<CanvasGroup>().alpha != 1)
+        {
+            OnUpdateTween(1);
+        }
     }
 
     private void OnUpdateTween(float value)
