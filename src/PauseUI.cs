@@ -28,10 +28,7 @@ public class PauseUI : MonoBehaviour {
 		Time.timeScale = 1;
 		gameObject.SetActive(false);
 		Destroy(gameObject);
-		if (SoundManage.SWITCH_EFF)
-		{
-			TeachManager.finshMission(TeachManager.BtnGoFight, false);
-		}
+		TeachManager.finshMission(TeachManager.BtnGoFight, false);
 		if (TeachManager.isNextMy(TeachManager.BtnGoFight2))
 		{
 			TeachManager.passMission(TeachManager.BtnGoFight2);
