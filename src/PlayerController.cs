@@ -672,7 +672,7 @@ public class PlayerController : MonoBehaviour, IPlayController {
 
 		int size = hitTimes.Count ;
 
-		int index = UnityEngine.Random.Range(0,size - 1);
+		int index = UnityEngine.Random.Range(0,size);
 		PlayerEquieType type = hitTimes[index];
 
 		string res = string.Empty ;
