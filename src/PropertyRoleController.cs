@@ -106,6 +106,7 @@ public class PropertyRoleController : MonoBehaviour
     /// </summary>
     public void updateData(User_pet _userPet)
     {
+        if (_userPet.p_id != userPet.p_id) return;
         userPet = _userPet;
 
         userEquip.GetComponent<RoleEquip>().UserPet = userPet;
