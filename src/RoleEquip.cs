@@ -84,8 +84,8 @@ public class RoleEquip : MonoBehaviour
             txtInfo.text = string.Empty;
         }
 
-        // The array value goes into the z coordinate, not y.
-        bgPoint.transform.localPosition = new Vector3(bgPoint.transform.localPosition.x, bgPoint.transform.localPosition.y, bgPointArr[equipNum]);
+        // The array value goes into the y coordinate.
+        bgPoint.transform.localPosition = new Vector3(bgPoint.transform.localPosition.x, bgPointArr[equipNum], bgPoint.transform.localPosition.z);
         float allHight = bgSizeArr[equipNum];
         float width = bgSize.GetComponent<RectTransform>().rect.width;
         bgSize.GetComponent<RectTransform>().sizeDelta = new Vector2(width, allHight);
