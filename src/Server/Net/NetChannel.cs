@@ -35,7 +35,10 @@ namespace Server.Net
             key["1"] = data.ToJson();
             key["2"] = 0;
             key["id"] = 0;
-            this.iMsgs.Enqueue(key);
+            lock (this.iMsgs)
+            {
+                this.iMsgs.Enqueue(key);
+            }
         }
 
         public void Disconnect(bool state)
@@ -47,7 +50,10 @@ namespace Server.Net
             key["1"] = data.ToJson();
             key["2"] = 0;
             key["id"] = 0;
-            this.iMsgs.Enqueue(key);
+            lock (this.iMsgs)
+            {
+                this.iMsgs.Enqueue(key);
+            }
         }
 
         public ClientSocket connect
@@ -83,7 +89,10 @@ namespace Server.Net
             key["1"] = data.ToJson();
             key["2"] = 0;
             key["id"] = 0;
-            this.iMsgs.Enqueue(key);
+            lock (this.iMsgs)
+            {
+                this.iMsgs.Enqueue(key);
+            }
         }
 
         public Delegate[] GetEventList()
@@ -93,7 +102,10 @@ namespace Server.Net
 
         public void RecvData(byte[] datas, int datasize)
         {
-            this.coder.ByteDecoder(datas, datasize, this.iMsgs);
+            lock (this.iMsgs)
+            {
+                this.coder.ByteDecoder(datas, datasize, this.iMsgs);
+            }
         }
 
         public void update()
@@ -103,9 +115,18 @@ namespace Server.Net
                 byte[] datas = this.oMsgs.Dequeue();
                 this.connectObject.SocketSend(datas, datas.Length);
             }
-            while (this.inMessages.size > 0)
+            while (true)
             {
-                this.EvDispatchMsg(this.inMessages.Dequeue());
+                JsonData msg;
+                lock (this.iMsgs)
+                {
+                    if (this.inMessages.size <= 0)
+                    {
+                        break;
+                    }
+                    msg = this.inMessages.Dequeue();
+                }
+                this.EvDispatchMsg(msg);
             }
         }
     }
