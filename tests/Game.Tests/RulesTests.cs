@@ -68,6 +68,12 @@ namespace Game.Tests
 			coder.ByteDecoder(wire[12..], wire.Length - 12, queue);
 			Assert.Equal(1, queue.size);
 			Assert.Equal("炎龙王", (string)queue.Dequeue()["api"]);
+
+			// A body that is not JSON is refused, and the frame after it is read whole.
+			byte[] bad = { 0, 0, 0, 10, 0, 0, 0, 3, (byte)'{', (byte)'x', (byte)'}' };
+			Assert.ThrowsAny<JsonException>(() => coder.ByteDecoder(bad, bad.Length, queue));
+			coder.ByteDecoder(frame, frame.Length, queue);
+			Assert.Equal("炎龙王", (string)queue.Dequeue()["api"]);
 		}
 	}
 }

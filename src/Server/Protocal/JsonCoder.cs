@@ -73,8 +73,9 @@ namespace Server.Protocal
                         this.headSize = 0;
                         this.dataTag = 0;
                         Debuger.Log("[IN] Data Len : " + this.cmdSize);
-                        msgQueue.Enqueue(JsonMapper.ToObject(Encoding.UTF8.GetString(this.byteArrCmdBuf.ToArray())));
+                        byte[] cmdBytes = this.byteArrCmdBuf.ToArray();
                         this.byteArrCmdBuf = null;
+                        msgQueue.Enqueue(JsonMapper.ToObject(Encoding.UTF8.GetString(cmdBytes)));
                     }
                 }
             }
