@@ -174,19 +174,20 @@ namespace Server
             {
                 args["sig"] = item;
             }
+            item = (string) args["sig"];
             if (callback == null)
             {
                 args["no_callback"] = 1;
             }
             if (callback != null)
             {
-                callbacks.Add(item, callback);
+                callbacks[item] = callback;
             }
             if (!api.Equals("Main.socket_hold_link") && !api.Equals("ItemBuy.actionAddAuto"))
             {
                 currentAPI.put(api, args, callback, item);
             }
-            if ((NetChannels.link.connect.curIP != curIP) && (NetChannels.link.connect.curPort != curPort))
+            if ((NetChannels.link.connect.curIP != curIP) || (NetChannels.link.connect.curPort != curPort))
             {
                 Debuger.Log(string.Concat(new object[] { "####20151024####SocketServer.api 重新连接", NetChannels.link.connect.curIP, curIP, api }));
                 ReConnect(new System.Action<LitJson.JsonData>(SocketServer.onReconnect));

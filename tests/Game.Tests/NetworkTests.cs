@@ -81,5 +81,64 @@ namespace Game.Tests
 				if (timer) timer.SetActive(true);
 			}
 		}
+
+		// A call sent again after a hang-up keeps its signature, so the reply sent back to it clears
+		// the pending call; otherwise the timeouts would send it again and again.
+		[Fact]
+		public void ACallSentAgainAfterAHangUpIsAnsweredAndNoLongerPending()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int gamePort = GameVO.Port;
+			Task.Run(() =>
+			{
+				try
+				{
+					using (TcpClient first = listener.AcceptTcpClient())
+						first.GetStream().Read(new byte[4096], 0, 4096);
+					while (true)
+					{
+						TcpClient c = listener.AcceptTcpClient(), server = new TcpClient(GameVO.IP, gamePort);
+						Task.Run(() => Pipe(c, server));
+						Task.Run(() => Pipe(server, c));
+					}
+				}
+				catch (SocketException) { }
+			});
+			JsonData connect = null;
+			System.Action<JsonData> onConnect = d => connect = d;
+			GameObject timer = TimerGlobal.single ? TimerGlobal.single.gameObject : null;
+			try
+			{
+				if (timer) timer.SetActive(false);
+				SocketServer.sendLimitTime = 300;
+				GameVO.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+				SocketController.connectGame(onConnect);
+				Assert.True(EnginePlayer.RunUntilRealTime(() => connect != null, 5));
+				int answers = 0;
+				SocketController.api("ADS.clickAds", new JsonData(), r => answers++);
+				Assert.True(EnginePlayer.RunUntilRealTime(() => answers > 0, 10));
+				Assert.Equal(string.Empty, SocketServer.getCurrentAPI());
+				Assert.Equal(1, answers);
+			}
+			finally
+			{
+				listener.Stop();
+				SocketServer.sendLimitTime = 5000;
+				SocketController.RemoveHandle("local_connect", onConnect);
+				GameVO.Port = gamePort;
+				SocketController.ensureHost(GameVO.IP, GameVO.Port);
+				SocketController.connectGame(null);
+				EnginePlayer.RunUntilRealTime(() => SocketServer.connected && SocketServer.getCurPort() == gamePort, 5);
+				if (timer) timer.SetActive(true);
+			}
+		}
+
+		static void Pipe(TcpClient from, TcpClient to)
+		{
+			try { from.GetStream().CopyTo(to.GetStream()); }
+			catch (System.Exception) { }
+			to.Close();
+		}
 	}
 }
