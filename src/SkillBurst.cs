@@ -106,6 +106,7 @@ public class SkillBurst : MonoBehaviour {
         if (IsData && player.GetComponent<PlayerController>())
         {
             player.GetComponent<PlayerController>().thumpRate = rate;
+            FightData.GetPlayer().GetComponent<PlayerController>().thump = LevelDataInit.playerThump;
         }
         GameUtils.ChangeHitSnd(PlayerHitSnd.Normal);
         Destroy(this);
