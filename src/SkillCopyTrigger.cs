@@ -25,9 +25,9 @@ public class SkillCopyTrigger : MonoBehaviour {
 
     private int IsLR;
     /// <summary>
-    /// Field initializer: the clone does 2-9 moves one way before turning back.
+    /// Set in Start: the clone does 2-9 moves one way before turning back.
     /// </summary>
-    private int max = Random.Range(2, 10);
+    private int max;
 
     void Start () 
     {
@@ -58,6 +58,7 @@ public class SkillCopyTrigger : MonoBehaviour {
         damage = LevelDataInit.playerDamage + FightData.GetSkillData(103).addPerValue() * LevelDataInit.playerDamage;
         thump = LevelDataInit.playerThump + FightData.GetSkillData(103).addPerValue() * LevelDataInit.playerThump;
 
+        max = Random.Range(2, 10);
         Invoke("CopyMove", 0.1f);
     }
 
