@@ -43,8 +43,8 @@ public class SkillVertigo : MonoBehaviour
 		IsData = true;
 
 
-        // The duration is read from skill 101's time.
-        stayTime = FightData.SkillTimes(101);
+        // The duration is read from skill 105's time.
+        stayTime = FightData.SkillTimes(105);
 
 
 
