@@ -361,6 +361,7 @@ public class SoundManage : MonoBehaviour
         currName_BG = name;
         if (!SWITCH_BG)
         {
+            soundClipBG1 = null;
             return;
         }
         AudioClip soundClip = null;
