@@ -29,8 +29,8 @@ public class Star5Comp : MonoBehaviour
 	{
 		//设置显示位置
 		//重置
-		for (int i = 0; i < 5; i++) {
-			// Assumes at least five star slots.
+		for (int i = 0; i < starArr.Length; i++) {
+			// Covers every star slot.
 			starArr [i].setStarType (OneStar.TYPE_NORMAL);
 		}
 		setActiveArr (starArr.Length, false);
@@ -76,7 +76,7 @@ public class Star5Comp : MonoBehaviour
 				}
 			}
 		}else{
-			for (int i = 0; i < 5; i++) {
+			for (int i = 0; i < starArr.Length; i++) {
 				starArr [i].setStarType (OneStar.TYPE_NORMAL);
 			}
 		}
