@@ -130,11 +130,13 @@ public class TeachDialog : MonoBehaviour, IPointerDownHandler
 
         int len = 0;
         // Each call adds one character and returns true when done, clearing funcShow.
-        Func<bool> _func = () =>
+        Func<bool> _func = null;
+        _func = () =>
         {
             if (len >= text.Length)
             {
-                funcShow = null;
+                if (funcShow == _func)
+                    funcShow = null;
                 return true;
             }
             if (colorData != null)
