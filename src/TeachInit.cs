@@ -118,15 +118,17 @@ public class TeachInit {
 
         void LeftAction()
         {
+            // Ignored until the dialog finishes, while teach is still null.
+            if (teach == null) return;
             ti.ResumeEnemy();
             GameGlobal.playerUICtrl.RemoveLeftCtrl(LeftAction);
             GameGlobal.playerUICtrl.RemoveRightCtrl(RightAction);
-            // Fails if pressed before the dialog finishes, while teach is still null.
             teach.GetComponent<UITeachBase>().RemoveMask();
         }
 
         void RightAction()
         {
+            if (teach == null) return;
             ti.ResumeEnemy();
             GameGlobal.playerUICtrl.RemoveLeftCtrl(LeftAction);
             GameGlobal.playerUICtrl.RemoveRightCtrl(RightAction);
