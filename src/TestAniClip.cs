@@ -5,7 +5,7 @@ public class TestAniClip : MonoBehaviour {
 	/// <summary>
 	/// Logged by count on start.
 	/// </summary>
-	AnimationClip[] clips;
+	AnimationClip[] clips = new AnimationClip[0];
 	
 	// Use this for initialization
 	void Start () {
