@@ -45,12 +45,13 @@ public class TipPanel : MonoBehaviour
     {
 		if(SoundManage.single)
 			SoundManage.single.PlaySoundEF(SoundManage.NAME_EF_CLICK);
-		if(func != null)
-		{
-			func();
-		}
+		Action cb = func;
 		func = null;
         _instance = null;
         Destroy(gameObject);
+		if(cb != null)
+		{
+			cb();
+		}
     }
 }
