@@ -58,6 +58,7 @@ public class TouchMove : MonoBehaviour
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
                 isTouch = true;
+                vectMove = new Vector2(0, 0);
             }
 
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
