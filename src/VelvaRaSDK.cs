@@ -95,12 +95,13 @@ public class FightEnemyData
 
                     for (int k = 0; k < Info.Length; k++)
                     {
+                        fwp = new FightGoodsData();
                         string[] Goods = Info[k].Split('_');
                         fwp.wp_name = Goods[0];                  //掉落的物品的名称
                         fwp.wp_Num = int.Parse(Goods[1]);           //掉落的物品的数量
                         fwp.wp_pro = float.Parse(Goods[2]);         //掉落的物品的概率
+                        frd.reward_Wpdata.Add(fwp);
                     }
-                    frd.reward_Wpdata.Add(fwp);
                 }
                 else
                 {
