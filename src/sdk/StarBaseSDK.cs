@@ -227,6 +227,10 @@ namespace sdk
 				{
 					AddEmail(userNameStr, passwordStr, emailStr, callBack);
 				}
+				else if (apiName == "Verify")
+				{
+					Verify(callBack);
+				}
 				return;
 			}
 
