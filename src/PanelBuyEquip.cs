@@ -192,7 +192,7 @@ public class PanelBuyEquip : MonoBehaviour
 		public static void ShowPanel (int id)
 		{
 				if (single) {
-						Destroy (single);
+						Destroy (single.gameObject);
 						single = null;
 				}
 
