@@ -6,7 +6,7 @@ using static Game.Tests.Scene;
 
 namespace Game.Tests
 {
-	// Battle skills (issue 16): the orb FightUI drops, the button it becomes, the eight skills it casts.
+	// Battle skills: the orb FightUI drops, the button it becomes, the eight skills it casts.
 	[Collection("booted")]
 	public class SkillTests : BattleJob
 	{
