@@ -339,24 +339,24 @@ namespace Server
 
         public static void onReconnect(LitJson.JsonData data)
         {
-            Debuger.Log((object) ("@@@@@@@@@@@@@@@@@@@@@@@@@@@@####20151024####SocketServer.onReconnect@@@@@@@@@@@@@@@@@@@@@@@@@" + data.ToJson()));
+            Debuger.Log("@@@@@@@@@@@@@@@@@@@@@@@@@@@@####20151024####SocketServer.onReconnect@@@@@@@@@@@@@@@@@@@@@@@@@" + data.ToJson());
             RemoveHandle("local_connect", new Action<LitJson.JsonData>(SocketServer.onReconnect));
             ReCallAPI();
         }
 
         public static void ReCallAPI()
         {
-            Debuger.Log((object) ("####20151024####SocketServer.ReCall API:" + currentAPI.api + isCalling));
+            Debuger.Log("####20151024####SocketServer.ReCall API:" + currentAPI.api + isCalling);
             if (!currentAPI.isClean)
             {
-                Debuger.Log((object) ("####11111111####SocketServer.ReCall API:" + currentAPI.api));
+                Debuger.Log("####11111111####SocketServer.ReCall API:" + currentAPI.api);
                 Call(currentAPI.api, currentAPI.args, currentAPI.callback);
             }
         }
 
         public static void ReConnect(System.Action<LitJson.JsonData> callback)
         {
-            Debuger.Log((object) ("####20151024####连接失败，第" + curTryingTimes + "次尝试重连" + curTryingTimes + "/" + tryingTimes + connected + connecting + curIP + curPort));
+            Debuger.Log("####20151024####连接失败，第" + curTryingTimes + "次尝试重连" + curTryingTimes + "/" + tryingTimes + connected + connecting + curIP + curPort);
             if ((((NetChannels.link.connect.curIP == curIP) && (NetChannels.link.connect.curPort == curPort)) && connected) || connecting)
             {
                 Debuger.Log("####20151024####SocketServer.ReConnect 连接不再连接,重新请求API");
@@ -408,7 +408,7 @@ namespace Server
                         }
                         else
                         {
-                            Debuger.Log((object) ("JJJJJJJJJJJJJJJJ:" + currentCallingAPI + "****" + curTryingTimes));
+                            Debuger.Log("JJJJJJJJJJJJJJJJ:" + currentCallingAPI + "****" + curTryingTimes);
                             Invoke("local_notconnect", jsondata);
                         }
                     }
@@ -479,7 +479,7 @@ namespace Server
         private static void TimeOutHandler()
         {
             SocketController.hideLoading();
-            Debuger.Log((object) (string.Concat(new object[] { "####20151024####SocketServer.TimeOutHandler try times:", curTryingTimes, tryingTimes, " socket on:", connected })));
+            Debuger.Log(string.Concat(new object[] { "####20151024####SocketServer.TimeOutHandler try times:", curTryingTimes, tryingTimes, " socket on:", connected }));
             isCalling = false;
             if ((curTryingTimes >= (tryingTimes - 1)) && !currentCallingAPI.Equals("Copy.endFight"))
             {
@@ -498,7 +498,7 @@ namespace Server
                     }
                     else
                     {
-                        Debuger.Log((object) ("JJJJJJJJJJJJJJJJ:" + currentCallingAPI + "****" + curTryingTimes));
+                        Debuger.Log("JJJJJJJJJJJJJJJJ:" + currentCallingAPI + "****" + curTryingTimes);
                         Invoke("local_timeout", jsondata);
                     }
                 }
