@@ -190,7 +190,7 @@ namespace Server
             if ((NetChannels.link.connect.curIP != curIP) || (NetChannels.link.connect.curPort != curPort))
             {
                 Debuger.Log(string.Concat(new object[] { "####20151024####SocketServer.api 重新连接", NetChannels.link.connect.curIP, curIP, api }));
-                ReConnect(new System.Action<LitJson.JsonData>(SocketServer.onReconnect));
+                ReConnect(SocketServer.onReconnect);
                 return;
             }
             isCalling = true;
@@ -246,9 +246,9 @@ namespace Server
                 messageloop = target.AddComponent<NetMessageDispatcher>();
                 messageloop.Init();
                 UnityEngine.Object.DontDestroyOnLoad(target);
-                NetChannels.link.EvDispatchMsg += new Action<JsonData>(SocketServer.CmdDispatcher);
-                NetDispatcher.EvSendTimeout += new Action(SocketServer.TimeOutHandler);
-                NetDispatcher.EvSendNoConnection += new Action(SocketServer.SendNotConnectHandler);
+                NetChannels.link.EvDispatchMsg += SocketServer.CmdDispatcher;
+                NetDispatcher.EvSendTimeout += SocketServer.TimeOutHandler;
+                NetDispatcher.EvSendNoConnection += SocketServer.SendNotConnectHandler;
                 isInit = true;
             }
         }
@@ -271,7 +271,7 @@ namespace Server
             }
             else
             {
-                AddHandle("local_connect", new Action<LitJson.JsonData>(SocketServer.OnConnect));
+                AddHandle("local_connect", SocketServer.OnConnect);
                 SocketController.showLoading();
                 NetChannels.link.connect.SocketReConnect(host, port);
                 Debuger.Log((string) (">> Connect to :" + host + ":" + port));
@@ -340,7 +340,7 @@ namespace Server
         public static void onReconnect(LitJson.JsonData data)
         {
             Debuger.Log("@@@@@@@@@@@@@@@@@@@@@@@@@@@@####20151024####SocketServer.onReconnect@@@@@@@@@@@@@@@@@@@@@@@@@" + data.ToJson());
-            RemoveHandle("local_connect", new Action<LitJson.JsonData>(SocketServer.onReconnect));
+            RemoveHandle("local_connect", SocketServer.onReconnect);
             ReCallAPI();
         }
 
@@ -416,7 +416,7 @@ namespace Server
             }
             else
             {
-                ReConnect(new System.Action<LitJson.JsonData>(SocketServer.onReconnect));
+                ReConnect(SocketServer.onReconnect);
             }
         }
 
@@ -505,7 +505,7 @@ namespace Server
             }
             else
             {
-                ReConnect(new System.Action<LitJson.JsonData>(SocketServer.onReconnect));
+                ReConnect(SocketServer.onReconnect);
             }
         }
 
@@ -514,9 +514,9 @@ namespace Server
             if (isInit)
             {
                 UnityEngine.Object.Destroy(GameObject.Find("<Net>"));
-                NetChannels.link.EvDispatchMsg -= new Action<JsonData>(SocketServer.CmdDispatcher);
-                NetDispatcher.EvSendTimeout -= new Action(SocketServer.TimeOutHandler);
-                NetDispatcher.EvSendNoConnection -= new Action(SocketServer.SendNotConnectHandler);
+                NetChannels.link.EvDispatchMsg -= SocketServer.CmdDispatcher;
+                NetDispatcher.EvSendTimeout -= SocketServer.TimeOutHandler;
+                NetDispatcher.EvSendNoConnection -= SocketServer.SendNotConnectHandler;
                 messageloop = null;
                 isInit = false;
             }
