@@ -16,7 +16,7 @@ public class TestNewSocketProcess : MonoBehaviour
     private void CallbackConnect(JsonData jsondata)
     {
         Debuger.Log(jsondata.ToJson());
-        SocketServer.Call("TestAPI.TestServerCall", new JsonData(), new Action<JsonData>(this.CallbackHandler));
+        SocketServer.Call("TestAPI.TestServerCall", new JsonData(), this.CallbackHandler);
     }
 
     private void CallbackHandler(JsonData jsondata)
@@ -47,11 +47,11 @@ public class TestNewSocketProcess : MonoBehaviour
         if (GUILayout.Button("連接服務器", new GUILayoutOption[0]))
         {
             Debuger.Log("SocketServer.Connect " + GameVO.WorldIP + GameVO.WorldPort);
-            SocketServer.Connect("127.0.0.1", 0x1f41, new Action<JsonData>(this.CallbackHandler));
+            SocketServer.Connect("127.0.0.1", 0x1f41, this.CallbackHandler);
         }
         if (GUILayout.Button("Hello World", new GUILayoutOption[0]))
         {
-            SocketServer.Call("World.hello", new JsonData(), new Action<JsonData>(this.CallbackHandler));
+            SocketServer.Call("World.hello", new JsonData(), this.CallbackHandler);
         }
         if (GUILayout.Button("世界選服", new GUILayoutOption[0]))
         {
@@ -61,7 +61,7 @@ public class TestNewSocketProcess : MonoBehaviour
             key["channelid"] = "0";
             key["channelid"] = "0";
             key["sessionkey"] = "sessionkey";
-            SocketServer.Call("World.servers", key, new Action<JsonData>(this.onServers));
+            SocketServer.Call("World.servers", key, this.onServers);
         }
         if (GUILayout.Button("世界入區", new GUILayoutOption[0]))
         {
@@ -70,7 +70,7 @@ public class TestNewSocketProcess : MonoBehaviour
             data2["openid"] = this.openid;
             data2["dsessionkey"] = this.dsessionkey;
             data2["zoneid"] = this.zoneID;
-            SocketServer.Call("World.enterZone", data2, new Action<JsonData>(this.onEnterZone));
+            SocketServer.Call("World.enterZone", data2, this.onEnterZone);
         }
         if (GUILayout.Button("用戶註冊", new GUILayoutOption[0]))
         {
@@ -79,7 +79,7 @@ public class TestNewSocketProcess : MonoBehaviour
             data3["openid"] = this.openid;
             data3["dsessionkey"] = this.dsessionkey;
             data3["name"] = "SamplePlayer";
-            SocketServer.Call("Main.register", data3, new Action<JsonData>(this.CallbackHandler));
+            SocketServer.Call("Main.register", data3, this.CallbackHandler);
         }
         if (GUILayout.Button("用戶登錄", new GUILayoutOption[0]))
         {
@@ -87,11 +87,11 @@ public class TestNewSocketProcess : MonoBehaviour
             data4["uid"] = this.uid;
             data4["openid"] = this.openid;
             data4["dsessionkey"] = this.dsessionkey;
-            SocketServer.Call("Main.login", data4, new Action<JsonData>(this.CallbackHandler));
+            SocketServer.Call("Main.login", data4, this.CallbackHandler);
         }
         if (GUILayout.Button("退出服務器", new GUILayoutOption[0]))
         {
-            SocketServer.Disconnect(new Action<JsonData>(this.CallbackHandler));
+            SocketServer.Disconnect(this.CallbackHandler);
         }
         if (GUILayout.Button("刪除網絡組件", new GUILayoutOption[0]))
         {
@@ -112,9 +112,9 @@ public class TestNewSocketProcess : MonoBehaviour
     private void Start()
     {
         Debuger.Log("SocketServer.Start ");
-        SocketServer.AddHandle("tsc_call", new Action<JsonData>(this.CallbackHandler));
-        SocketServer.AddHandle("local_notconnect", new Action<JsonData>(this.SendNoConnect));
-        SocketServer.AddHandle("local_timeout", new Action<JsonData>(this.SendTimeout));
+        SocketServer.AddHandle("tsc_call", this.CallbackHandler);
+        SocketServer.AddHandle("local_notconnect", this.SendNoConnect);
+        SocketServer.AddHandle("local_timeout", this.SendTimeout);
         new GameObject("Container");
         Debuger.Log("SocketServer.Start ");
     }

@@ -106,7 +106,7 @@ public class ControllerRelicsN : MonoBehaviour
         {
             JsonData jsonData = new JsonData();
             jsonData["relicsStr"] = DataPort.relics.getUpdateRelics();
-            SocketController.api("Relics.openRelics", jsonData, new Action<JsonData>(this.openRelics), false);
+            SocketController.api("Relics.openRelics", jsonData, this.openRelics, false);
         }
         if (FirstBG.single)
         {
