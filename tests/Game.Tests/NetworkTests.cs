@@ -30,8 +30,7 @@ namespace Game.Tests
 		}
 
 		// A server that takes each request and hangs up: the call is sent again on a new connection
-		// until the tries are spent, then reported as local_timeout. The global timer is held meanwhile:
-		// a keep-alive sent in between would be the last call, whose timeout the game does not report.
+		// until the tries are spent, then reported as local_timeout.
 		[Fact]
 		public void UnansweredCallIsRetriedThenReportedAsTimeout()
 		{
@@ -48,37 +47,25 @@ namespace Game.Tests
 				}
 				catch (SocketException) { }
 			});
-			JsonData timeout = null, connect = null;
-			System.Action<JsonData> onTimeout = d => timeout = d, onConnect = d => connect = d;
-			int gamePort = GameVO.Port;
-			GameObject timer = TimerGlobal.single ? TimerGlobal.single.gameObject : null;
+			JsonData timeout = null;
+			System.Action<JsonData> onTimeout = d => timeout = d;
+			SocketServer.AddHandle("local_timeout", onTimeout);
 			try
 			{
-				if (timer) timer.SetActive(false);
-				SocketServer.sendLimitTime = 300;
-				SocketServer.AddHandle("local_timeout", onTimeout);
-				GameVO.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-				SocketController.connectGame(onConnect);
-				Assert.True(EnginePlayer.RunUntilRealTime(() => connect != null, 5));
-				Assert.True((bool)connect["state"]);
-				bool answered = false;
-				SocketController.api("ADS.clickAds", new JsonData(), r => answered = true);
-				Assert.True(EnginePlayer.RunUntilRealTime(() => timeout != null, 10));
-				Assert.Equal("time out", (string)timeout["msg"]);
-				Assert.Equal(3, requests);
-				Assert.False(answered);
+				OnLinkTo(listener, connect =>
+				{
+					Assert.True((bool)connect["state"]);
+					bool answered = false;
+					SocketController.api("ADS.clickAds", new JsonData(), r => answered = true);
+					Assert.True(EnginePlayer.RunUntilRealTime(() => timeout != null, 10));
+					Assert.Equal("time out", (string)timeout["msg"]);
+					Assert.Equal(3, requests);
+					Assert.False(answered);
+				});
 			}
 			finally
 			{
-				listener.Stop();
-				SocketServer.sendLimitTime = 5000;
 				SocketController.RemoveHandle("local_timeout", onTimeout);
-				SocketController.RemoveHandle("local_connect", onConnect);
-				GameVO.Port = gamePort;
-				SocketController.ensureHost(GameVO.IP, GameVO.Port);
-				SocketController.connectGame(null);
-				EnginePlayer.RunUntilRealTime(() => SocketServer.connected && SocketServer.getCurPort() == gamePort, 5);
-				if (timer) timer.SetActive(true);
 			}
 		}
 
@@ -105,8 +92,24 @@ namespace Game.Tests
 				}
 				catch (SocketException) { }
 			});
+			OnLinkTo(listener, connect =>
+			{
+				int answers = 0;
+				SocketController.api("ADS.clickAds", new JsonData(), r => answers++);
+				Assert.True(EnginePlayer.RunUntilRealTime(() => answers > 0, 10));
+				Assert.Equal(string.Empty, SocketServer.getCurrentAPI());
+				Assert.Equal(1, answers);
+			});
+		}
+
+		// Links the game to the listener with short call timeouts and runs the test on the link, then
+		// links it to the game server again. The global timer is held meanwhile: a keep-alive sent in
+		// between would be the last call, whose timeout the game does not report.
+		static void OnLinkTo(TcpListener listener, System.Action<JsonData> test)
+		{
 			JsonData connect = null;
 			System.Action<JsonData> onConnect = d => connect = d;
+			int gamePort = GameVO.Port;
 			GameObject timer = TimerGlobal.single ? TimerGlobal.single.gameObject : null;
 			try
 			{
@@ -115,11 +118,7 @@ namespace Game.Tests
 				GameVO.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
 				SocketController.connectGame(onConnect);
 				Assert.True(EnginePlayer.RunUntilRealTime(() => connect != null, 5));
-				int answers = 0;
-				SocketController.api("ADS.clickAds", new JsonData(), r => answers++);
-				Assert.True(EnginePlayer.RunUntilRealTime(() => answers > 0, 10));
-				Assert.Equal(string.Empty, SocketServer.getCurrentAPI());
-				Assert.Equal(1, answers);
+				test(connect);
 			}
 			finally
 			{
