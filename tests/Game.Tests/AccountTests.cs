@@ -10,8 +10,8 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-	// Account and social jobs on the booted game: guest account (J1), share (J15), settings and gift
-	// codes (J16), e-mail binding (J17), notification texts (J24).
+	// Account and social jobs on the booted game: guest account, share, settings and gift
+	// codes, e-mail binding, notification texts.
 	[Collection("booted")]
 	public class AccountTests : IDisposable
 	{

@@ -28,7 +28,7 @@ namespace Game.Tests
 	// Boots of their own, each against a server stand-in started with its settings.
 	public class OwnBootTests
 	{
-		// J1's update check: a newer server version asks for the update (its button, Cover.updateVersion, opens
+		// The update check: a newer server version asks for the update (its button, Cover.updateVersion, opens
 		// the update page and quits) before any login; an older one (a build the stores still review) goes to
 		// the test world.
 		[Fact]
@@ -58,7 +58,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J1's notice: the login reply carries one, Cover shows it on the login canvas and loads the main
+		// The login notice: the login reply carries one, Cover shows it on the login canvas and loads the main
 		// scene only once the player closes it.
 		[Fact]
 		public void LoginNoticeShowsItsTextAndGoesOnWhenClosed()
@@ -77,7 +77,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J2's timer lives across scenes: after the SDK reports a logout and the player logs in again there
+		// The global timer lives across scenes: after the SDK reports a logout and the player logs in again there
 		// is one timer, not one more per login.
 		[Fact]
 		public void LoggingOutAndInAgainLeavesOneTimer()

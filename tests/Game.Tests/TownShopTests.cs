@@ -13,7 +13,7 @@ namespace Game.Tests
 	{
 		public TownShopTests(BootedGame game) : base(game) { }
 
-		// J11: the gold shop of the top bar trades gems for the gold its row shows.
+		// The gold shop of the top bar trades gems for the gold its row shows.
 		[Fact]
 		public void GoldShopTradesGemsForGold()
 		{
@@ -43,7 +43,7 @@ namespace Game.Tests
 			Assert.Equal((int)SystemOpen.SystemType.BuyGems, SystemOpen.isOpenType);
 		}
 
-		// J12: the stamina shop of the top bar trades gems for stamina.
+		// The stamina shop of the top bar trades gems for stamina.
 		[Fact]
 		public void StaminaShopTradesGemsForStamina()
 		{
@@ -71,7 +71,7 @@ namespace Game.Tests
 			Assert.Equal((int)SystemOpen.SystemType.BuyGems, SystemOpen.isOpenType);
 		}
 
-		// J13: the stamina shop's video row gives stamina for a watched ad; then it counts down its cooldown
+		// The stamina shop's video row gives stamina for a watched ad; then it counts down its cooldown
 		// and cannot be pressed.
 		[Fact]
 		public void WatchedAdGivesStaminaThenCoolsDown()
@@ -91,7 +91,7 @@ namespace Game.Tests
 			Assert.Matches(@"^0[45]:\d\d$", row.timeCD.text);
 		}
 
-		// J14: a gem pack goes to the store with an order from the server; the store never confirms a
+		// A gem pack goes to the store with an order from the server; the store never confirms a
 		// payment here, so the player gets its refusal and no gems.
 		[Fact]
 		public void GemPackPurchaseStaysUnpaid()
@@ -124,7 +124,7 @@ namespace Game.Tests
 			Assert.Equal(claims, Calls("ItemBuy.getSpar"));
 		}
 
-		// J19: a finished achievement pays its gems from the achievements panel and moves on to its next level.
+		// A finished achievement pays its gems from the achievements panel and moves on to its next level.
 		[Fact]
 		public void FinishedAchievementPaysItsGemsAndMovesOn()
 		{
@@ -152,7 +152,7 @@ namespace Game.Tests
 			NoCall("Achieve.getAwards", cell.clickGetPrize);
 		}
 
-		// J20: a relic found in a fight shows as new in the relics panel; closing the panel tells the server,
+		// A relic found in a fight shows as new in the relics panel; closing the panel tells the server,
 		// after which it is plainly owned and a second close has nothing to tell.
 		[Fact]
 		public void NewRelicShowsAndIsReportedOnClose()

@@ -253,7 +253,7 @@ namespace Game.Tests
 	{
 		public TownTests(BootedGame game) : base(game) { }
 
-		// J2: the global timer made at login keeps the link alive every 100 server seconds and asks for
+		// The global timer made at login keeps the link alive every 100 server seconds and asks for
 		// stamina once a refill step is due, taking the server's count.
 		[Fact]
 		public void TimerKeepsTheLinkAliveAndAsksForDueStamina()
@@ -281,7 +281,7 @@ namespace Game.Tests
 			Player.actionTime = time;
 		}
 
-		// J3: entering the town shows the player's money and stamina, the cards' levels and the hero panel;
+		// Entering the town shows the player's money and stamina, the cards' levels and the hero panel;
 		// the menu tabs switch panels and a card opens its info panel.
 		[Fact]
 		public void TownShowsThePlayerAndItsMenuOpensThePanels()
@@ -312,7 +312,7 @@ namespace Game.Tests
 			Assert.False(Shown<PropertyTowerController>());
 		}
 
-		// J8: the hero's level-up button of the hero panel pays the price it shows and raises the hero.
+		// The hero's level-up button of the hero panel pays the price it shows and raises the hero.
 		[Fact]
 		public void HeroLevelUpPaysItsPriceAndRaisesTheHero()
 		{
@@ -340,7 +340,7 @@ namespace Game.Tests
 			NoCall("Pet.unLock", tower.onClickBtn);
 		}
 
-		// J9: the skills tab lists the skills; upgrading an open one pays its price and raises it.
+		// The skills tab lists the skills; upgrading an open one pays its price and raises it.
 		[Fact]
 		public void SkillUpgradePaysItsPriceAndRaisesTheSkill()
 		{
@@ -367,7 +367,7 @@ namespace Game.Tests
 			NoCall("ItemBuy.buy", item.OnClickBuy);
 		}
 
-		// J10: the gold chest costs the price it shows and rolls an item, which the player puts on; the
+		// The gold chest costs the price it shows and rolls an item, which the player puts on; the
 		// slot and the bag then show it worn.
 		[Fact]
 		public void GoldChestRollsAnItemThatThePlayerPutsOn()
@@ -412,7 +412,7 @@ namespace Game.Tests
 			Assert.False(Shown<PanelGetEquip>());
 		}
 
-		// J21: back in town after two hours away, the offline-gold offer pays the gold the server grants.
+		// Back in town after two hours away, the offline-gold offer pays the gold the server grants.
 		[Fact]
 		public void OfflineGoldIsPaidAfterTwoHoursAway()
 		{
