@@ -28,11 +28,10 @@ public static class CreatePosition
             index = maxpos;
         }
 
-        mul = index - middlePos;
+        mul = index - middlePos - 1;
 
         if (index <= middlePos)
         {
-            mul -= 1;
             offset *= -1;
         }
 

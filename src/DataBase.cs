@@ -84,8 +84,8 @@ public class CreateItemPackData
 public static class CreateEnemyData
 {
     /// <summary>
-    /// The format is "key:id_x_chance/...$...$chance". list[2] is the chance of creating the
-    /// dictionary. Each entry's third field is used both as its drop chance and as its count.
+    /// The format is "key:id_count_chance/...$...$chance". list[2] is the chance of creating the
+    /// dictionary. Each entry's third field is its drop chance and its second field its count.
     /// </summary>
     static void Case(string casestr, EnemyRuntimeData enemyData)
     {
@@ -113,7 +113,7 @@ public static class CreateEnemyData
                     enemyData.case_items.Add(list2[0], new List<CaseItemRuntimeData>());
                 }
 
-                enemyData.case_items[list2[0]].Add(new CaseItemRuntimeData(list4[0], string.Empty, Convert.ToInt32(list4[2])));
+                enemyData.case_items[list2[0]].Add(new CaseItemRuntimeData(list4[0], string.Empty, Convert.ToInt32(list4[1])));
             }
         }
     }

@@ -50,6 +50,17 @@ namespace Game.Tests
 			Assert.Equal(0.0, double.Parse(p["heroAtkAdd"].ToString()));
 		}
 
+		// A wave's enemies: their spawn places pair off around the centre, and each sure drop of a chest keeps its count.
+		[Fact]
+		public void SpawnPlacesPairAroundTheCentreAndAChestEntryDropsItsCount()
+		{
+			Assert.Equal(-4.32f, CreatePosition.GetPosition(8).x, 3);
+			Assert.Equal(4.32f, CreatePosition.GetPosition(9).x, 3);
+			// id|num|positions|chests|?|loop|boss; a chest is "key:id_count_chance/...$select$chance".
+			EnemyRuntimeData enemy = CreateEnemyData.MakeEnemyData("e1|2|8_9|2:gold_80_100$1$100|0|0|0")[0];
+			Assert.Equal(80, enemy.case_items["2"][0].num);
+		}
+
 		[Fact]
 		public void RequestFramesAreReadBackWholeAcrossSplitReadsAndAfterJunk()
 		{
