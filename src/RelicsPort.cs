@@ -223,8 +223,8 @@ public class RelicsPort {
     {
         Base_relics bRelics = Singleton.Instance.DBH.SelectFirstDB<Base_relics>("base_relics", "id=" + id, string.Empty);
         User_relics uRelics = GetUserRelicsCopy(bRelics.copy);
-        // Only the exact value 1 counts here, unlike the ">= 1" test used by the counts.
-        if (int.Parse(uRelics.relics[bRelics.relicsId]) == 1)
+        // Any value from 1 counts, as in the counts: above 1 is owned and still flagged new.
+        if (int.Parse(uRelics.relics[bRelics.relicsId]) >= 1)
         {
             return true;
         }

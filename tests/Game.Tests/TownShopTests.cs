@@ -161,6 +161,7 @@ namespace Game.Tests
 				.First(r => DataPort.relics.GetUserRelicsCopy(1).relics[r.relicsId] == "0");
 			Fight(relics: relic.id + "");
 			Assert.True(Player.isRelicsMsg);
+			Assert.True(DataPort.relics.checkRelicsHave(relic.id)); // owned while still flagged new, so a fight's pickup is no new find
 			var panel = Open<ControllerRelicsN>(SystemOpen.SystemType.Relics);
 			RelicsCell cell = panel.GetComponentsInChildren<RelicsCell>(true).First(c => c.BaseRelicse.id == relic.id);
 			Assert.True(cell.imageNew.gameObject.activeSelf);
