@@ -24,8 +24,8 @@ public class SkillBurst : MonoBehaviour {
         player = GameObject.FindWithTag("Player");
         if (player.GetComponent<PlayerController>())
         {
-            rate = LevelDataInit.playerThumpRatio;
-            // Saves the level thump ratio and forces 1 while the burst lasts; BurstOver and
+            rate = player.GetComponent<PlayerController>().thumpRate;
+            // Saves the current thump ratio and forces 1 while the burst lasts; BurstOver and
             // DestroyInstantiate put it back.
             player.GetComponent<PlayerController>().thumpRate = 1f;
         }
@@ -38,7 +38,7 @@ public class SkillBurst : MonoBehaviour {
 
         _Parent = GameObject.FindWithTag("Blood");
 
-        FightData.GetPlayer().GetComponent<PlayerController>().thump = LevelDataInit.playerThump * FightData.GetSkillData(102).addPerValue();
+        FightData.GetPlayer().GetComponent<PlayerController>().thump *= FightData.GetSkillData(102).addPerValue();
 	}
 
     private void BurstOver()
@@ -48,9 +48,8 @@ public class SkillBurst : MonoBehaviour {
         {
             player.GetComponent<PlayerController>().thumpRate = rate;
         }
-        // Resets thump to the level base rather than dividing, so earlier changes to thump are
-        // dropped.
-        FightData.GetPlayer().GetComponent<PlayerController>().thump = LevelDataInit.playerThump;
+        // Divides thump by the value Start multiplied it by, so another buff on thump is kept.
+        FightData.GetPlayer().GetComponent<PlayerController>().thump /= FightData.GetSkillData(102).addPerValue();
         
         IsData = false;
         Destroy(Storage[0]);
@@ -106,7 +105,7 @@ public class SkillBurst : MonoBehaviour {
         if (IsData && player.GetComponent<PlayerController>())
         {
             player.GetComponent<PlayerController>().thumpRate = rate;
-            FightData.GetPlayer().GetComponent<PlayerController>().thump = LevelDataInit.playerThump;
+            FightData.GetPlayer().GetComponent<PlayerController>().thump /= FightData.GetSkillData(102).addPerValue();
         }
         GameUtils.ChangeHitSnd(PlayerHitSnd.Normal);
         Destroy(this);

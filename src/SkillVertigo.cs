@@ -55,10 +55,10 @@ public class SkillVertigo : MonoBehaviour
 		_Parent = GameObject.FindWithTag("Blood");
 
 
-		// These overwrite thump and damage from base values, and BurstOver resets them to base, so
-		// any other buff on these fields is lost.
-		FightData.GetPlayer().GetComponent<PlayerController>().thump = LevelDataInit.playerThump * FightData.GetSkillData(105).addPerValue();
-		FightData.GetPlayer().GetComponent<PlayerController>().damage = LevelDataInit.playerDamage * FightData.GetSkillData(105).addPerValue();
+		// These multiply thump and damage, and BurstOver or DestroyInstantiate divide by the same
+		// value, so another buff on these fields is kept.
+		FightData.GetPlayer().GetComponent<PlayerController>().thump *= FightData.GetSkillData(105).addPerValue();
+		FightData.GetPlayer().GetComponent<PlayerController>().damage *= FightData.GetSkillData(105).addPerValue();
 	}
 
 	void BurstOver()
@@ -74,8 +74,8 @@ public class SkillVertigo : MonoBehaviour
 
 		GameUtils.ChangeHitSnd(PlayerHitSnd.Normal);
 
-		FightData.GetPlayer().GetComponent<PlayerController>().thump = LevelDataInit.playerThump;
-		FightData.GetPlayer().GetComponent<PlayerController>().damage = LevelDataInit.playerDamage;
+		FightData.GetPlayer().GetComponent<PlayerController>().thump /= FightData.GetSkillData(105).addPerValue();
+		FightData.GetPlayer().GetComponent<PlayerController>().damage /= FightData.GetSkillData(105).addPerValue();
 	}
 
 
@@ -139,9 +139,13 @@ public class SkillVertigo : MonoBehaviour
 	{
 		Destroy(Storage[0]);
 
-		// The hit sound is reset only if BurstOver has not already done it.
+		// The hit sound, thump and damage are reset only if BurstOver has not already done it.
 		if(IsData)
+		{
 		    GameUtils.ChangeHitSnd(PlayerHitSnd.Normal);
+		    FightData.GetPlayer().GetComponent<PlayerController>().thump /= FightData.GetSkillData(105).addPerValue();
+		    FightData.GetPlayer().GetComponent<PlayerController>().damage /= FightData.GetSkillData(105).addPerValue();
+		}
 		
 		Destroy(this);
 	}

@@ -121,6 +121,7 @@ namespace Game.Tests
 				Assert.All(enemies, e => Assert.True(e.GetComponent<AI_Base>().IsDeath));
 				EnginePlayer.RunFor(3f);
 				Assert.All(enemies.Select((e, i) => e.currentHP < hp[i]), Assert.True);
+				Assert.Equal(damage, hero.damage, 3); // the stun ended inside the rage; both worn off, the hits are as before
 				Leave();
 			}
 			finally
