@@ -357,6 +357,10 @@ public class VelvaRaSDK : MonoBehaviour {
         if ((int)result["flag"] == 0)
         {
             inited = true;
+            if (callBack != null)
+            {
+                callBack(result);
+            }
         }
         else
         {

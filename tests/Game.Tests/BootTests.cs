@@ -22,6 +22,11 @@ namespace Game.Tests
 			Assert.Contains("api Main.test", game.Server.Log);
 			Assert.True(Caching.IsVersionCached("http://127.0.0.1:" + game.Server.HttpPort + "/cdn/Android/db",
 				AssetBundles.AssetBundleManager.AssetBundleManifestObject.GetAssetBundleHash("db")));
+
+			LitJson.JsonData told = null; // the SDK's init tells its caller when it is done
+			VelvaRaSDK.Instance.initSDK(r => told = r);
+			Assert.True(EnginePlayer.RunUntil(() => told != null, 1));
+			Assert.Equal(0, (int)told["flag"]);
 		}
 	}
 
