@@ -91,7 +91,12 @@ namespace Server {
             }
 
             void CallbackSend(IAsyncResult ar) {
-                socket.EndSend(ar);
+                // A send still pending when the socket is closed or replaced ends here with an
+                // exception, which must not escape the socket thread.
+                try {
+                    socket.EndSend(ar);
+                } catch( Exception ) {
+                }
             }
 
             void CallbackRecv(IAsyncResult ar) {
